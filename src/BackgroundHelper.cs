@@ -15,9 +15,9 @@ namespace SolviZa.ZucchiniTablet
 			if (index == -1)
 				return TTexture.Settings_RandomThumbnail;
 
-			// Thumbnails must be consecutive enum values starting at Settings_Thumbnail_Blue01,
+			// Thumbnails must be consecutive enum values starting at Backgrounds_Bg00,
 			// e.g. index 3 maps three entries past it.
-			return (TTexture)((int)TTexture.Settings_Thumbnail_Blue01 + index);
+			return (TTexture)((int)TTexture.Backgrounds_Bg00 + index);
 		}
 
 		public static TTexture GetBackgroundTexture(int index)

@@ -50,9 +50,9 @@ namespace SolviZa.ZucchiniTablet
 
 			foreach (THelpDocPage page in allValues)
 			{
-				// Undefined has no page info and gets no sprite, so ActivePage must never be
-				// Undefined.
-				if (page == THelpDocPage.Undefined)
+				// Unknown has no page info and gets no sprite, so ActivePage must never be
+				// Unknown.
+				if (page == THelpDocPage.Unknown)
 					continue;
 
 				THelpDocPageInfo info = HelpConstants.PageInfos[page];

@@ -45,8 +45,8 @@ namespace SolviZa.ZucchiniTablet
          this.LogIndex = logIndex_;
 
          // Calculate the edit button part of hit rect
-         var entryTexture = (TTexture)(darkStyle ? TTexture.JournalLog_EntryButton1d : TTexture.JournalLog_EntryButton1);
-         var pressedTexture = (TTexture)(darkStyle ? TTexture.JournalLog_EntryButton2d : TTexture.JournalLog_EntryButton2);
+         var entryTexture = (TTexture)(darkStyle ? TTexture.JournalLog_EntryDark1 : TTexture.JournalLog_EntryLight1);
+         var pressedTexture = (TTexture)(darkStyle ? TTexture.JournalLog_EntryDark2 : TTexture.JournalLog_EntryLight2);
          var deleteTexture = Globals.TextureManager[TTexture.JournalLog_Delete1];
          var mailTexture = Globals.TextureManager[TTexture.JournalLog_Maily1];
          var entryTextureData = Globals.TextureManager[entryTexture];

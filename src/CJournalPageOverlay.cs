@@ -153,7 +153,7 @@ namespace SolviZa.ZucchiniTablet
       private void FinalizeEdit()
       {
          // If not done yet
-         if (this.Editor.State == TDialogState.Active)
+         if (this.Editor.State == TDialogState.Open)
          {
             return;
          }

@@ -21,7 +21,7 @@ namespace SolviZa.ZucchiniTablet
 
       public virtual void Dispose() { }
 
-      protected void InvokeScreenChange(TScreenType newScreen, object specialCommands)
+      protected void InvokeScreenChange(TScreenType newScreen, object specialCommands = null)
       {
          if (ScreenChange != null)
          {

@@ -155,7 +155,7 @@ namespace SolviZa.ZucchiniTablet
             }
 
             // Group None or count 0 means silence; the stop above still applies.
-            if(ToneGroup == TToneGroup.None || Count == 0)
+            if(ToneGroup == TToneGroup.Off || Count == 0)
             {
                 return;
             }

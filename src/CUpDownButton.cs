@@ -6,11 +6,6 @@ using Microsoft.Xna.Framework.Graphics;
 namespace SolviZa.ZucchiniTablet
 {
     /// <summary>
-    /// Handlers may rewrite newIndex before it is clamped or wrapped to the value range.
-    /// </summary>
-    delegate void UpDownButtonChangingEvent(object caller, int oldIndex, ref int newIndex);
-
-    /// <summary>
     /// Up/down picker over a fixed list of strings, showing the selected value between its two
     /// buttons.
     /// </summary>

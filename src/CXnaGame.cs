@@ -81,7 +81,7 @@ namespace SolviZa.ZucchiniTablet
          // stored exception is rethrown.
          if (UnhandledException != null)
          {
-            if (ErrorDialog.State != CDialogBase.TState.InOut)
+            if (ErrorDialog.State != TDialogState.Open)
             {
                throw UnhandledException;
             }

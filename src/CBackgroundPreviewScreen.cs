@@ -61,9 +61,12 @@ namespace SolviZa.ZucchiniTablet
 
         public override void Show(object specialCommands)
         {
-            // Callers must pass the TTexture to preview; the sprite resizes to that texture's
-            // native size.
-            Preview.Texture = (TTexture) specialCommands;
+            // Callers pass the TTexture to preview; the sprite resizes to that texture's native
+            // size. Without one (as on the return from Help) the preview keeps its texture.
+            if (specialCommands != null)
+            {
+                Preview.Texture = (TTexture) specialCommands;
+            }
 
             ChangeVisibility(true);
         }

@@ -223,7 +223,7 @@ namespace SolviZa.ZucchiniTablet
             int entriesPerPage = 10;
             // Number of full or partial pages plus one trailing empty page, e.g. 0 entries gives 1
             // page, 10 gives 2, and 11 gives 3.
-            int pagesCount = (entriesCount - 1) / entriesPerPage + 2;
+            int pagesCount = (entriesCount + entriesPerPage - 1) / entriesPerPage + 1;
 
             // Adjust page list for new total.
             if (LogPages.Count > pagesCount)

@@ -141,8 +141,8 @@ namespace SolviZa.ZucchiniTablet
         }
 
         /// <summary>
-        /// Polls the recipient dialog. An empty address on confirm disposes the dialog but leaves
-        /// State as Email, so the next frame's handling depends on Dialog.
+        /// Polls the recipient dialog. An empty address on confirm returns to the page as Cancel
+        /// does, and nothing is sent.
         /// </summary>
         void HandleEmail()
         {
@@ -158,7 +158,10 @@ namespace SolviZa.ZucchiniTablet
                     Utilities.SafeDispose(ref Dialog);
 
                     if (address == "")
+                    {
+                        State = TState.Active;
                         break;
+                    }
 
                     // The address is stored before validation, so the next prompt (including the
                     // retry after a bad address) starts from what was typed.
@@ -263,6 +266,7 @@ namespace SolviZa.ZucchiniTablet
                 case TDialogState.Confirmed:
                     State = TState.Active;
                     Globals.SettingsFile.JournalEntries.RemoveAt(EntryIndex);
+                    Globals.SettingsFile.Save();
                     Close(TJournalLogShowCommand.DontShowEmptyPage);
                     Utilities.SafeDispose(ref Dialog);
                     break;
@@ -418,6 +422,8 @@ namespace SolviZa.ZucchiniTablet
             if (EntryIndex == -1)
             {
                 Globals.SettingsFile.JournalEntries.Add(EditEntry);
+                // From now on the page edits the added entry, so saving again replaces it.
+                EntryIndex = Globals.SettingsFile.JournalEntries.Count - 1;
                 if (returnToJournalLog)
                     Close(TJournalLogShowCommand.ShowAddedEntry);
             }
@@ -427,6 +433,7 @@ namespace SolviZa.ZucchiniTablet
                 if (returnToJournalLog)
                     Close(TJournalLogShowCommand.Normal);
             }
+            Globals.SettingsFile.Save();
         }
 
         void EmailButton_Clicked(object caller)

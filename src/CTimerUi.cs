@@ -39,7 +39,7 @@ namespace SolviZa.ZucchiniTablet
             TimerText.Color = Color.White;
 
             position = basePosition + MeditationConstants.PlayPauseOffset;
-            PlayButton = new CMovableButton(TTexture.Meditation_Play1, TTexture.Meditation_Play1, position, zBase);
+            PlayButton = new CMovableButton(TTexture.Meditation_Play1, TTexture.Meditation_Play2, position, zBase);
             PauseButton = new CMovableButton(TTexture.Meditation_Pause1, TTexture.Meditation_Pause2, position, zBase);
             PauseButton.Visible = false;
 
@@ -80,6 +80,12 @@ namespace SolviZa.ZucchiniTablet
             // Formats the time as hours:minutes:seconds, e.g. 1h 5m 3s shows "01:05:03". The
             // escaped colons are needed in a custom TimeSpan format.
             TimerText.Text = Timer.RemainingTime.ToString("hh\\:mm\\:ss");
+
+            // The timer stops by itself when the last sitting ends.
+            if (Timer.Stopped && PauseButton.Visible)
+            {
+                RefreshVisible(Visible);
+            }
         }
 
         public void RefreshPosition(Vector2 boxPosition)

@@ -75,11 +75,11 @@ namespace SolviZa.ZucchiniAndroid
 
 		private void OkClicked(object sender, EventArgs e)
 		{
-			// State is set before the dialog closes, so code polling State sees the outcome
+			// The new text is taken before State is set, so code polling State sees the outcome
 			// alongside the new text.
-			HandleOk();
 			TextView dialogText = Dialog.FindViewById<TextView>(Resource.Id.CTextEdit_Text);
 			Text = dialogText.Text;
+			HandleOk();
 			Dialog.Dismiss();
 		}
 

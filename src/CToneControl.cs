@@ -154,7 +154,7 @@ namespace SolviZa.ZucchiniTablet
                 tone.StopPlaying();
             }
 
-            // Group None or count 0 means silence; the stop above still applies.
+            // Group Off or count 0 means silence; the stop above still applies.
             if(ToneGroup == TToneGroup.Off || Count == 0)
             {
                 return;

@@ -31,6 +31,10 @@ namespace ZucchiniTablet.Tests
 		private static extern ref CMainGame MainGameOf(CXnaGame game);
 		[UnsafeAccessor(UnsafeAccessorKind.Method, Name = "UnloadContent")]
 		private static extern void UnloadContent(CXnaGame game);
+		[UnsafeAccessor(UnsafeAccessorKind.Field, Name = "Screens")]
+		private static extern ref Dictionary<TScreenType, CScreen> ScreensOf(CMainGame mainGame);
+		[UnsafeAccessor(UnsafeAccessorKind.Field, Name = "Timer")]
+		private static extern ref CMeditationTimer TimerOf(CMeditationScreen screen);
 		[UnsafeAccessor(UnsafeAccessorKind.Field, Name = "LoadingScreen")]
 		private static extern ref CLoading LoadingScreenOf(CXnaGame game);
 		[UnsafeAccessor(UnsafeAccessorKind.Field, Name = "LoadingBar")]
@@ -79,6 +83,22 @@ namespace ZucchiniTablet.Tests
 		public CMainGame MainGame
 		{
 			get { return MainGameOf(Game); }
+		}
+
+		/// <summary>
+		/// The meditation screen's timer.
+		/// </summary>
+		public CMeditationTimer Timer
+		{
+			get { return TimerOf((CMeditationScreen)ScreensOf(MainGame)[TScreenType.Meditation]); }
+		}
+
+		/// <summary>
+		/// How often the console shows this text.
+		/// </summary>
+		public int CountPrinted(string text)
+		{
+			return Printed.Split(text).Length - 1;
 		}
 
 		/// <summary>
@@ -133,6 +153,11 @@ namespace ZucchiniTablet.Tests
 		/// <summary>
 		/// A tap at a layout position, then one update.
 		/// </summary>
+		public void Tap(Vector2 position)
+		{
+			Tap(position.X, position.Y);
+		}
+
 		public void Tap(float x, float y)
 		{
 			Globals.TouchManager.Pressed(1, new Vector2(x, y));

@@ -19,11 +19,6 @@ namespace ZucchiniTablet.Tests
 		// The preparation time's minutes up button on the timer settings page
 		internal static readonly Vector2 PrepMinutesUp = SettingsScreenConstants.BackdropPosition + TimerSettingsConstants.HeaderOffset + TimerSettingsConstants.PreparationTimeOffset + new Vector2(20);
 
-		internal static void Tap(CApp app, Vector2 position)
-		{
-			app.Tap(position.X, position.Y);
-		}
-
 		[Fact]
 		public void StartGrowsTheLoadingBarThenShowsMeditation()
 		{
@@ -49,7 +44,7 @@ namespace ZucchiniTablet.Tests
 				Globals.SettingsFile.MeditationMusic = TMusic.SoftRain;
 				Globals.SettingsFile.GetTimerSettings(0).MeditationMinutes = 1;
 
-				Tap(app, Play);
+				app.Tap(Play);
 				Assert.Contains("start Content/Tablet/Sounds/Music/RainyDay.mp3", app.Printed);
 				app.Step(5000);
 				Assert.Contains("start Content/Tablet/Sounds/Tones/KesuGong3.mp3", app.Printed);
@@ -57,7 +52,7 @@ namespace ZucchiniTablet.Tests
 				Assert.Contains("start Content/Tablet/Sounds/Music/SoftRain.mp3 (looping)", app.Printed);
 				app.Step(60000);
 
-				Assert.Equal(2, app.Printed.Split("start Content/Tablet/Sounds/Tones/KesuGong3.mp3").Length - 1);
+				Assert.Equal(2, app.CountPrinted("start Content/Tablet/Sounds/Tones/KesuGong3.mp3"));
 				var saved = new CSettingsFile();
 				Assert.Equal(1, saved.TotalSessionCount);
 				Assert.Equal(1, saved.LastSessionMinutes);
@@ -70,14 +65,14 @@ namespace ZucchiniTablet.Tests
 			using (var app = new CApp())
 			{
 				Globals.SettingsFile.GetTimerSettings(0).MeditationMinutes = 2;
-				Tap(app, Play);
+				app.Tap(Play);
 				app.Step(5000);
 				app.Step(1100);
 				app.Step(120000);
 				app.Step(600);
 				Assert.True(app.Shows(TTexture.Meditation_JournalAlert));
 
-				Tap(app, MeditationConstants.JournalAlertPosition + new Vector2(100, 60));
+				app.Tap(MeditationConstants.JournalAlertPosition + new Vector2(100, 60));
 				app.Step();
 
 				Assert.True(app.Shows(TTexture.JournalPage_Background));
@@ -146,9 +141,9 @@ namespace ZucchiniTablet.Tests
 			using (var app = new CApp())
 			{
 				app.Navigate(TScreenType.Settings);
-				Tap(app, PrepMinutesUp);
+				app.Tap(PrepMinutesUp);
 				// The next timer
-				Tap(app, SettingsScreenConstants.BackdropPosition + TimerSettingsConstants.RightButtonOffset + new Vector2(20));
+				app.Tap(SettingsScreenConstants.BackdropPosition + TimerSettingsConstants.RightButtonOffset + new Vector2(20));
 				Assert.Equal("You have unsaved changes to settings.", Android.App.DeviceConsole.TopDialog.Title);
 				app.Answer("Save");
 
@@ -163,11 +158,11 @@ namespace ZucchiniTablet.Tests
 			using (var app = new CApp())
 			{
 				app.Navigate(TScreenType.Settings);
-				Tap(app, SettingsScreenConstants.BackdropPosition + SettingsScreenConstants.MusicButtonOffset + new Vector2(20));
-				Tap(app, SettingsScreenConstants.BackdropPosition + MusicSettingsConstants.PrepMusicButtonOffset + new Vector2(20));
+				app.Tap(SettingsScreenConstants.BackdropPosition + SettingsScreenConstants.MusicButtonOffset + new Vector2(20));
+				app.Tap(SettingsScreenConstants.BackdropPosition + MusicSettingsConstants.PrepMusicButtonOffset + new Vector2(20));
 				TMusic chosen = Globals.SettingsFile.PrepMusic;
-				Tap(app, SettingsScreenConstants.BackdropPosition + MusicSettingsConstants.PrepPlayButtonOffset + new Vector2(20));
-				Tap(app, SettingsSave);
+				app.Tap(SettingsScreenConstants.BackdropPosition + MusicSettingsConstants.PrepPlayButtonOffset + new Vector2(20));
+				app.Tap(SettingsSave);
 
 				TMusic saved = new CSettingsFile().PrepMusic;
 				Assert.NotEqual(TMusic.Silence, saved);
@@ -181,17 +176,17 @@ namespace ZucchiniTablet.Tests
 			using (var app = new CApp())
 			{
 				app.Navigate(TScreenType.Settings);
-				Tap(app, SettingsScreenConstants.BackdropPosition + SettingsScreenConstants.BackgroundButtonOffset + new Vector2(20));
+				app.Tap(SettingsScreenConstants.BackdropPosition + SettingsScreenConstants.BackgroundButtonOffset + new Vector2(20));
 				// The fourth thumbnail, then its zoom button
 				Vector2 thumbnail = SettingsScreenConstants.BackdropPosition + BackgroundSettingsConstants.GridOffset + new Vector2(3 * 143, 0);
-				Tap(app, thumbnail + new Vector2(20));
-				Tap(app, thumbnail + new Vector2(128 - 10, 170 - 10));
+				app.Tap(thumbnail + new Vector2(20));
+				app.Tap(thumbnail + new Vector2(128 - 10, 170 - 10));
 				Assert.True(app.Shows(TTexture.Backgrounds_Bg03));
 				Assert.True(app.Shows(TTexture.Settings_ZoomMinusOverlay1));
 
 				app.Tap(384, 512);
 				Assert.True(app.Shows(TTexture.General_PageBackdrop));
-				Tap(app, SettingsSave);
+				app.Tap(SettingsSave);
 				app.Navigate(TScreenType.Meditation);
 
 				Assert.True(app.Shows(TTexture.Backgrounds_Bg03));
@@ -205,7 +200,7 @@ namespace ZucchiniTablet.Tests
 			using (var app = new CApp())
 			{
 				app.Navigate(TScreenType.Settings);
-				Tap(app, PrepMinutesUp);
+				app.Tap(PrepMinutesUp);
 				app.Navigate(TScreenType.Meditation);
 				Assert.Equal("You have unsaved changes to settings.", Android.App.DeviceConsole.TopDialog.Title);
 				Assert.True(app.Shows(TTexture.General_PageBackdrop));
@@ -229,15 +224,15 @@ namespace ZucchiniTablet.Tests
 				Assert.Contains("Version: 1.0", app.Texts);
 
 				Vector2 backdrop = HelpConstants.BackdropPosition;
-				Tap(app, backdrop + HelpConstants.HowToUseOffset + new Vector2(20));
+				app.Tap(backdrop + HelpConstants.HowToUseOffset + new Vector2(20));
 				Assert.True(app.Shows(TTexture.Help_HowToUseDoc1));
-				Tap(app, backdrop + HelpConstants.DocBackingOffset + HelpConstants.DocButtonOffset + new Vector2(20));
+				app.Tap(backdrop + HelpConstants.DocBackingOffset + HelpConstants.DocButtonOffset + new Vector2(20));
 				Assert.True(app.Shows(TTexture.Help_HowToUseDoc2));
-				Tap(app, backdrop + HelpConstants.CloseOffset + new Vector2(20));
-				Tap(app, backdrop + HelpConstants.WebsiteOffset + new Vector2(20));
+				app.Tap(backdrop + HelpConstants.CloseOffset + new Vector2(20));
+				app.Tap(backdrop + HelpConstants.WebsiteOffset + new Vector2(20));
 				Assert.Contains("Intent: action=android.intent.action.VIEW data=http://", app.Printed);
 
-				Tap(app, backdrop + HelpConstants.CloseOffset + new Vector2(20));
+				app.Tap(backdrop + HelpConstants.CloseOffset + new Vector2(20));
 				app.Step(300);
 				app.Step(300);
 				Assert.True(app.Shows(TTexture.JournalLog_Background));
@@ -293,7 +288,7 @@ namespace ZucchiniTablet.Tests
 			using (var app = new CApp())
 			{
 				Globals.SettingsFile.PrepMusic = TMusic.OceanRain;
-				Tap(app, Play);
+				app.Tap(Play);
 				var activity = (CAndroidActivity)Microsoft.Xna.Framework.Game.Activity;
 
 				activity.PerformPause();
@@ -301,7 +296,7 @@ namespace ZucchiniTablet.Tests
 				activity.PerformResume();
 				app.Frame();
 
-				Assert.Equal(2, app.Printed.Split("start Content/Tablet/Sounds/Music/OceanRain.mp3").Length - 1);
+				Assert.Equal(2, app.CountPrinted("start Content/Tablet/Sounds/Music/OceanRain.mp3"));
 			}
 		}
 
@@ -311,13 +306,13 @@ namespace ZucchiniTablet.Tests
 			using (var app = new CApp())
 			{
 				Assert.True(app.Platform.AllowSystemTimeout);
-				Tap(app, Play);
+				app.Tap(Play);
 				Assert.False(app.Platform.AllowSystemTimeout);
 				// Pause shares Play's place
-				Tap(app, Play);
+				app.Tap(Play);
 				Assert.True(app.Platform.AllowSystemTimeout);
-				Tap(app, Play);
-				Tap(app, Stop);
+				app.Tap(Play);
+				app.Tap(Stop);
 				Assert.True(app.Platform.AllowSystemTimeout);
 			}
 		}
@@ -327,7 +322,7 @@ namespace ZucchiniTablet.Tests
 		{
 			using (var app = new CApp())
 			{
-				Tap(app, Play);
+				app.Tap(Play);
 				Globals.SettingsFile.ActiveTimerIndex = 7;
 				app.Frame();
 				Assert.Equal("Update Error!", Android.App.DeviceConsole.TopDialog.Title);

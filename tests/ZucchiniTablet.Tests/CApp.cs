@@ -40,7 +40,7 @@ namespace ZucchiniTablet.Tests
 		[UnsafeAccessor(UnsafeAccessorKind.Field, Name = "LoadingBar")]
 		private static extern ref CRectangleDrawable LoadingBarOf(CLoading loading);
 		[UnsafeAccessor(UnsafeAccessorKind.Field, Name = "Drawables")]
-		private static extern ref List<CDrawableBase> DrawablesOf(CDrawManager drawManager);
+		internal static extern ref List<CDrawableBase> DrawablesOf(CDrawManager drawManager);
 
 		/// <summary>
 		/// The loading bar's width in each frame of the loading screen.

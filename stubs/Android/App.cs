@@ -76,6 +76,7 @@ namespace Android.App
 		public Window Window { get; }
 		public string Title { get; protected set; }
 		public string Message { get; protected set; }
+		public bool IsShowing { get; private set; }
 		protected readonly List<View> Views = new List<View>();
 
 		public Dialog(Context context, int themeResId)
@@ -119,8 +120,14 @@ namespace Android.App
 				{
 					textView.Text = (string)element.Attribute(AndroidNs + "text") ?? "";
 				}
-				Views.Add(view);
+				AddView(view);
 			}
+		}
+
+		protected void AddView(View view)
+		{
+			view.Dialog = this;
+			Views.Add(view);
 		}
 
 		public T FindViewById<T>(int id) where T : View
@@ -130,9 +137,10 @@ namespace Android.App
 
 		public void Show()
 		{
+			IsShowing = true;
 			DeviceConsole.Show(this);
 			DeviceConsole.Print("--- " + (Title ?? "Dialog") + " ---");
-			if (Message != null)
+			if (!string.IsNullOrEmpty(Message))
 			{
 				DeviceConsole.Print(Message);
 			}
@@ -145,6 +153,7 @@ namespace Android.App
 
 		public void Dismiss()
 		{
+			IsShowing = false;
 			DeviceConsole.Close(this);
 		}
 
@@ -165,7 +174,6 @@ namespace Android.App
 				return;
 			}
 			EditBox.Text = line.Replace("\\n", "\n");
-			DeviceConsole.Print("Text: " + EditBox.Text);
 		}
 
 		/// <summary>
@@ -209,7 +217,7 @@ namespace Android.App
 			public Builder SetMessage(string message) { Dialog.Message = message; return this; }
 			// No back key or outside tap reaches a console dialog, so it can't be canceled anyway.
 			public Builder SetCancelable(bool cancelable) { return this; }
-			public Builder SetView(View view) { Dialog.Views.Insert(0, view); return this; }
+			public Builder SetView(View view) { Dialog.AddView(view); return this; }
 
 			public Builder SetPositiveButton(string text, EventHandler<DialogClickEventArgs> handler)
 			{
@@ -233,7 +241,7 @@ namespace Android.App
 					handler(Dialog, new DialogClickEventArgs(which));
 					Dialog.Dismiss();
 				};
-				Dialog.Views.Add(button);
+				Dialog.AddView(button);
 				return this;
 			}
 

@@ -15,6 +15,8 @@ namespace Android.Views
 	{
 		public Context Context { get; }
 		public int Id { get; set; }
+		// The dialog that holds this view, if any
+		internal Android.App.Dialog Dialog { get; set; }
 
 		public View(Context context)
 		{
@@ -65,7 +67,15 @@ namespace Android.Widget
 		public string Text
 		{
 			get { return _Text; }
-			set { _Text = value; }
+			set
+			{
+				_Text = value;
+				// The console shows an edit box's new text while its dialog is up.
+				if (this is EditText && Dialog != null && Dialog.IsShowing)
+				{
+					Android.App.DeviceConsole.Print("Text: " + value);
+				}
+			}
 		}
 
 		public TextView(Context context) : base(context) { }

@@ -169,5 +169,8 @@ namespace Android.Content.Res
 			StartOffset = startOffset;
 			Length = length;
 		}
+
+		// The descriptor here holds only a path, so there is no handle to give back.
+		public void Close() { }
 	}
 }

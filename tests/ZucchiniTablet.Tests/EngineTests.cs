@@ -1,9 +1,14 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Diagnostics;
 using System.Runtime.CompilerServices;
+using System.Threading;
+using Android.Media;
 using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Audio;
 using Microsoft.Xna.Framework.Graphics;
+using SolviZa.ZucchiniAndroid;
 using SolviZa.ZucchiniTablet;
 using Xunit;
 
@@ -17,6 +22,10 @@ namespace ZucchiniTablet.Tests
 	{
 		[UnsafeAccessor(UnsafeAccessorKind.Field, Name = "ShownText")]
 		private static extern ref string ShownTextOf(CTextSprite sprite);
+		[UnsafeAccessor(UnsafeAccessorKind.Field, Name = "MediaPlayer")]
+		private static extern ref MediaPlayer PlayerOf(CAndroidOggSound sound);
+		[UnsafeAccessor(UnsafeAccessorKind.Field, Name = "Sound")]
+		private static extern ref SoundEffect SoundOf(MediaPlayer player);
 
 		[Fact]
 		public void ATouchAreaClicksOnlyForATouchThatStartsAndEndsInside()
@@ -167,6 +176,31 @@ namespace ZucchiniTablet.Tests
 				Globals.ResumeManager.InvokeResume();
 				Globals.ResumeManager.Update(new GameTime());
 				Assert.Equal(3, app.CountPrinted(Start));
+			}
+		}
+
+		[Fact]
+		public void ATonePlayedToItsEndIsReleasedWhenStoppedOrPlayedAgain()
+		{
+			using (var app = new CApp())
+			{
+				var stopped = (CAndroidOggSound)Globals.Platform.CreateTone(TToneGroup.SmallBowl, 1);
+				var replayed = (CAndroidOggSound)Globals.Platform.CreateTone(TToneGroup.WoodenFish, 1);
+				stopped.Play();
+				replayed.Play();
+				MediaPlayer ended = PlayerOf(replayed);
+				Stopwatch clock = Stopwatch.StartNew();
+				while ((stopped.IsPlaying() || replayed.IsPlaying()) && clock.Elapsed.TotalSeconds < 20)
+				{
+					Thread.Sleep(100);
+				}
+
+				stopped.Stop();
+				Assert.Null(PlayerOf(stopped));
+				replayed.Play();
+				Assert.Null(SoundOf(ended));
+				Assert.True(replayed.IsPlaying());
+				replayed.Dispose();
 			}
 		}
 	}

@@ -46,11 +46,14 @@ namespace SolviZa.ZucchiniAndroid
         {
             if (IsPlaying())
                 return;
+            // A player that finished on its own is released before the new one replaces it.
+            Stop();
 
             Android.Content.Res.AssetFileDescriptor fd = Game.Activity.Assets.OpenFd(FilePath); ;
             MediaPlayer = new MediaPlayer();
             MediaPlayer.SetAudioStreamType(Android.Media.Stream.Music);
             MediaPlayer.SetDataSource(fd.FileDescriptor, fd.StartOffset, fd.Length);
+            fd.Close();
             // Looping is applied from the stored flag so SetLooping called before Play still takes
             // effect.
             MediaPlayer.Looping = Looping;
@@ -60,7 +63,7 @@ namespace SolviZa.ZucchiniAndroid
 
         public void Stop()
         {
-            if (!IsPlaying())
+            if (MediaPlayer == null)
                 return;
 
             MediaPlayer.Stop();

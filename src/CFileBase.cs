@@ -36,10 +36,16 @@ namespace SolviZa.ZucchiniTablet
       public void Save()
       {
          FileReadWrite.BeginWrite();         
-         // The file ID is written first; Load rejects any file whose leading GUID differs.
-         FileReadWrite.WriteGuid(FileId);
-         Save(FileReadWrite);
-         FileReadWrite.EndReadWrite();
+         try
+         {
+            // The file ID is written first; Load rejects any file whose leading GUID differs.
+            FileReadWrite.WriteGuid(FileId);
+            Save(FileReadWrite);
+         }
+         finally
+         {
+            FileReadWrite.EndReadWrite();
+         }
       }
 
       public void Load()
@@ -51,14 +57,20 @@ namespace SolviZa.ZucchiniTablet
             return;
          }
 
-         Guid fileId = FileReadWrite.ReadGuid();
-         if (fileId != FileId)
+         try
          {
-            throw new Exception("Unexpected file ID.");
-         }
+            Guid fileId = FileReadWrite.ReadGuid();
+            if (fileId != FileId)
+            {
+               throw new Exception("Unexpected file ID.");
+            }
 
-         Load(FileReadWrite);
-         FileReadWrite.EndReadWrite();
+            Load(FileReadWrite);
+         }
+         finally
+         {
+            FileReadWrite.EndReadWrite();
+         }
 
          // Re-save right after an upgrade from an older version so the file is stored in the
          // latest format.

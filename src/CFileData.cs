@@ -8,7 +8,7 @@ namespace SolviZa.ZucchiniTablet
 {
 	/// <summary>
 	/// Reflection-based versioned save format. The file holds a version int, then each listed field
-	/// in ordinal name order, each tagged with a type code.
+	/// in invariant-culture name order, each tagged with a type code.
 	/// </summary>
 	internal abstract class CFileData
 	{
@@ -57,7 +57,7 @@ namespace SolviZa.ZucchiniTablet
 			sortedNames.AddRange(fieldNames_);
 			// Fields are sorted so the order doesn't hang on the constructor's argument order;
 			// renaming a field moves its slot and breaks older files.
-			sortedNames.Sort();
+			sortedNames.Sort(StringComparer.InvariantCulture);
 			FieldNames = sortedNames;
 		}
 
@@ -172,16 +172,18 @@ namespace SolviZa.ZucchiniTablet
 		#region Loading
 
 		/// <summary>
-		/// An older version lets the subclass Baptize before the fields are read; after that the
-		/// fields still load in the latest layout.
+		/// An older version lets the subclass Baptize, which reads the rest in that version's
+		/// layout. With versionRead the version counts as read already, as it is for the older
+		/// layout's data that Baptize loads.
 		/// </summary>
-		public void Load(CFileReadWrite fileReadWrite)
+		public void Load(CFileReadWrite fileReadWrite, bool versionRead = false)
 		{
-			int version = fileReadWrite.ReadInt();
+			int version = versionRead ? LatestVersion : fileReadWrite.ReadInt();
 			if (version != LatestVersion)
 			{
 				Baptize(version, fileReadWrite);
 				_Baptized = true;
+				return;
 			}
 
 			foreach (string fieldName in FieldNames)

@@ -104,9 +104,8 @@ namespace SolviZa.ZucchiniTablet
             // State must be Writing before the header is written, for the same reason as in
             // BeginRead.
             _State = TFileReadWriteState.Writing;
-            // OpenOrCreate does not truncate, so writing fewer bytes than an existing file leaves
-            // its old tail after the new data.
-            FileStream = new FileStream(FilePath, FileMode.OpenOrCreate);
+            // Create truncates, so a shorter save leaves none of the old file behind.
+            FileStream = new FileStream(FilePath, FileMode.Create);
             // write the format so it can be verified at reading
             WriteGuid(FORMAT_ID);
             WriteInt((int) TFormatVersion.Latest);
@@ -127,9 +126,8 @@ namespace SolviZa.ZucchiniTablet
             {
                 throw new Exception("Cannot read bytes while in file state: " + State.ToString());
             }
-            // The byte count returned by Read is not checked, so a short file leaves the rest of
-            // the buffer zeroed.
-            FileStream.Read(buffer, 0, buffer.Length);
+            // A file that ends before the buffer is full throws EndOfStreamException.
+            FileStream.ReadExactly(buffer, 0, buffer.Length);
         }
 
         void WriteBytes(byte[] value)

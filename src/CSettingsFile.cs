@@ -158,7 +158,7 @@ namespace SolviZa.ZucchiniTablet
             // Version 1000.
 
             var v1000 = new CBaptizeVersion1000();
-            v1000.Load(fileReadWrite);
+            v1000.Load(fileReadWrite, true);
 
             JournalEntries = v1000.JournalEntries;
             TotalSessionMinutes = v1000.TotalSessionMinutes;
@@ -276,7 +276,7 @@ namespace SolviZa.ZucchiniTablet
          /// Latest names the version new saves are written with and the one loads are compared to;
          /// Baptize accepts only Ver_1000.
          /// </summary>
-         Latest = 1000
+         Latest = Ver_1001
       }
 
       #endregion // Private

@@ -56,6 +56,32 @@ namespace ZucchiniTablet.Tests
 			}
 		}
 
+		/// <summary>
+		/// The settings as the first version saved them, before the background was added.
+		/// </summary>
+		private class CSettingsVersion1000 : CFileData
+		{
+			public List<CJournalEntryFileData> JournalEntries;
+			public int TotalSessionMinutes;
+			public int LastSessionMinutes;
+			public int TotalSessionCount;
+			public string LastEmailRecipient;
+			public int _PrepMusic;
+			public int _MeditationMusic;
+			public List<CTimerSettingsFileData> _TimerSettings;
+
+			public CSettingsVersion1000()
+				: base(1000, "JournalEntries", "TotalSessionMinutes", "LastSessionMinutes", "TotalSessionCount",
+					"LastEmailRecipient", "_PrepMusic", "_MeditationMusic", "_TimerSettings") { }
+
+			protected override void Baptize(int dirtyVersion, CFileReadWrite fileReadWrite) { }
+
+			public override bool AnyMemberBaptized()
+			{
+				return Baptized;
+			}
+		}
+
 		[Fact]
 		public void EverySupportedTypeAndNestedDataRoundTrips()
 		{
@@ -95,6 +121,42 @@ namespace ZucchiniTablet.Tests
 			Assert.Equal("b", loaded.Entries[0].Body);
 			Assert.Equal(9, loaded.Entries[0].MeditationMinutes);
 			Assert.Equal(1, loaded.Version);
+		}
+
+		[Fact]
+		public void SettingsOfTheFirstVersionAreUpgradedWithTheDefaultBackground()
+		{
+			var timers = new List<CTimerSettingsFileData>();
+			for (int i = 0; i < 3; i++)
+			{
+				timers.Add(new CTimerSettingsFileData());
+				timers[i].Create();
+				timers[i].MeditationMinutes = 40 + i;
+			}
+			var old = new CSettingsVersion1000
+			{
+				JournalEntries = new List<CJournalEntryFileData> { new CJournalEntryFileData { Date = DateTime.MinValue, Subject = "Old", Body = "", MeditationMinutes = 0 } },
+				TotalSessionMinutes = 90, LastSessionMinutes = 30, TotalSessionCount = 3, LastEmailRecipient = "me@example.com",
+				_PrepMusic = (int)TMusic.PaintPots, _MeditationMusic = (int)TMusic.WinterWind, _TimerSettings = timers,
+			};
+			using (var file = new CFileReadWrite("Settings.bin"))
+			{
+				file.BeginWrite();
+				file.WriteGuid(new Guid("8DE4965F-E18F-4831-8CFA-3302C0C2BBF9"));
+				old.Save(file);
+				file.EndReadWrite();
+			}
+
+			var settings = new CSettingsFile();
+			Assert.Equal("Old", settings.JournalEntries[0].Subject);
+			Assert.Equal(90, settings.TotalSessionMinutes);
+			Assert.Equal(30, settings.LastSessionMinutes);
+			Assert.Equal(3, settings.TotalSessionCount);
+			Assert.Equal("me@example.com", settings.LastEmailRecipient);
+			Assert.Equal(TMusic.PaintPots, settings.PrepMusic);
+			Assert.Equal(TMusic.WinterWind, settings.MeditationMusic);
+			Assert.Equal(42, settings.GetTimerSettings(2).MeditationMinutes);
+			Assert.Equal(-1, settings.BackgroundIndex);
 		}
 
 		[Fact]

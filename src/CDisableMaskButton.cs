@@ -39,6 +39,12 @@ namespace SolviZa.ZucchiniTablet
 			RefreshEnabled();
 		}
 
+		public override void Dispose()
+		{
+			Utilities.SafeDispose(ref DisableMaskButton);
+			base.Dispose();
+		}
+
 		void RefreshEnabled()
 		{
 			DisableMaskButton.Visible = Visible && !Enabled;

@@ -95,9 +95,9 @@ namespace SolviZa.ZucchiniTablet
         /// </summary>
         bool UpdateFade(float startOpacity, float endOpacity)
         {
-            // Fade length is a fixed 500 ms; FadeMs is not used here. Example: 250 ms elapsed
-            // gives 0.5, so opacity 0.5 when fading 1 to 0.
-            double normalizedStateTime = StateTime.TotalMilliseconds / 500.0f;
+            // Example: with a FadeMs of 500, 250 ms elapsed gives 0.5, so opacity 0.5 when fading 1
+            // to 0.
+            double normalizedStateTime = StateTime.TotalMilliseconds / FadeMs;
 
             if (normalizedStateTime > 1.0f)
             {
@@ -107,7 +107,7 @@ namespace SolviZa.ZucchiniTablet
             float opacity = MathHelper.Lerp(startOpacity, endOpacity, (float)normalizedStateTime);
             Sprite.Opacity = opacity;
 
-            // False once the full 500 ms has passed, so the final frame lands exactly at
+            // False once the full FadeMs has passed, so the final frame lands exactly at
             // endOpacity.
             return normalizedStateTime < 1.0f;
         }

@@ -80,6 +80,7 @@ namespace SolviZa.ZucchiniTablet
             Utilities.SafeDispose(ref FaqButton);
             Utilities.SafeDispose(ref WebsiteButton);
             Utilities.SafeDispose(ref RateButton);
+            Utilities.SafeDispose(ref HelpDoc);
 
             Utilities.SafeDispose(ref VersionText);
 

@@ -255,9 +255,9 @@ namespace SolviZa.ZucchiniTablet
 			// round trip drift.
 			int currentIntervals = RandomButton.SelectedIndex * 3;
 			int equivilentMinutes = currentIntervals / 5;
-			TimeButton.SelectedIndex = equivilentMinutes;
+			// Kept shorter than the sitting, as EnforceMaxValues keeps it.
+			TimeButton.SelectedIndex = Math.Min(equivilentMinutes, GetMaxMinuteIndex());
 
-			// Neither mirror re-applies the max, so the mirrored index is not clamped here.
 			UpdatingValues = false;
 		}
 

@@ -111,6 +111,9 @@ namespace SolviZa.ZucchiniTablet
 
             RigButtonEvents(false);
 
+            Utilities.SafeDispose(ref Backdrop);
+            Utilities.SafeDispose(ref ClearAllTime);
+            Utilities.SafeDispose(ref ClearLastTime);
             Utilities.SafeDispose(ref PageLeftButton);
             Utilities.SafeDispose(ref PageRightButton);
             Utilities.SafeDispose(ref PageTitleText);

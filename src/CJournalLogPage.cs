@@ -52,7 +52,7 @@ namespace SolviZa.ZucchiniTablet
 				Vector2 position = topLeft + new Vector2(0, i * height);
 
 				// baseIndex + i ties each row to its log index, so a page's base must step by 10.
-				Buttons[i] = new CJournalLogButton(light, position, baseIndex + i);
+				Buttons[i] = new CJournalLogButton(!light, position, baseIndex + i);
 
 				RigEvents(Buttons[i], true);
 			}

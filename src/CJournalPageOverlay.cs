@@ -114,7 +114,9 @@ namespace SolviZa.ZucchiniTablet
          this.RigEvents(false);
          Utilities.SafeDispose(ref this.OverlaySprite);
          Utilities.SafeDispose(ref this.SubjectSprite);
+         Utilities.SafeDispose(ref this.SubjectTouchArea);
          Utilities.SafeDispose(ref this.BodySprite);
+         Utilities.SafeDispose(ref this.BodyTouchArea);
       }
 
       private void RigEvents(bool add)

@@ -254,9 +254,9 @@ namespace SolviZa.ZucchiniTablet {
 		}
 		
 		void RestoreItem_Clicked(object sender) {
-			// Only a fully minimized box responds to the restore button or a screen tap; an
-			// in-progress minimize must finish first.
-			if (State != TState.Minimized) {
+			// A box that is minimized or still minimizing responds to the restore button or a
+			// screen tap.
+			if (State != TState.Minimized && State != TState.MinimizeAnimation) {
 				return;
 			}
 			// Only the screen tap plays the click here; the restore button is assumed to sound its

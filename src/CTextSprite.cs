@@ -300,17 +300,19 @@ namespace SolviZa.ZucchiniTablet
                 }
 
                 i++;
-                if (i == Text.Length)
+                // A cut on the last character stays incomplete.
+                if (i == Text.Length && done == false)
                 {
                     done = true;
                     complete = true;
                 }
             }
 
-            // Replaces the last three kept characters with "...", so the result keeps its length.
+            // Replaces the last three kept characters with "...", so the result keeps its length;
+            // fewer than three kept characters all give way to it.
             if (complete == false && Ellipsis)
             {
-                ShownText = ShownText.Substring(0, ShownText.Length - 3);
+                ShownText = ShownText.Substring(0, System.Math.Max(ShownText.Length - 3, 0));
                 ShownText = ShownText + "...";
             }
         }

@@ -94,13 +94,13 @@ namespace SolviZa.ZucchiniTablet
 
             if(CheckCollision(position))
             {
+                // The id is recorded before Pressed fires, so a handler that disables the area
+                // clears this touch too.
+                TouchingIds.Add(touchId);
                 if(Pressed != null)
                 {
-                    // Pressed fires before the id is recorded, so a handler that disables the area
-                    // will not clear this touch.
                     Pressed(this);
                 }
-                TouchingIds.Add(touchId);
             }
         }
 

@@ -25,7 +25,7 @@ namespace SolviZa.ZucchiniTablet
          Content.RootDirectory = "Content";
          Graphics.IsFullScreen = true;
          // Portrait only; the layout constants assume that orientation.
-         Graphics.SupportedOrientations = DisplayOrientation.PortraitDown;
+         Graphics.SupportedOrientations = DisplayOrientation.Portrait;
          // Variable time step: animations scale by ElapsedGameTime rather than a fixed tick.
          this.IsFixedTimeStep = false;
       }

@@ -73,6 +73,14 @@ namespace ZucchiniTablet.Tests
 				Assert.True(order.IndexOf(highToo) < order.IndexOf(low));
 				low.Dispose();
 				Assert.DoesNotContain(low, order);
+
+				// A disabled button's mask goes with it
+				int count = order.Count;
+				var masked = new CDisableMaskButton(TTexture.JournalPage_Save1, TTexture.JournalPage_Save2,
+					TTexture.JournalPage_DisableMask1, TTexture.JournalPage_DisableMask2, Vector2.Zero, 3);
+				masked.Enabled = false;
+				masked.Dispose();
+				Assert.Equal(count, order.Count);
 			}
 		}
 
@@ -120,6 +128,11 @@ namespace ZucchiniTablet.Tests
 				text.Recalculate();
 				Assert.DoesNotContain("\n", ShownTextOf(text));
 				Assert.EndsWith("...", ShownTextOf(text));
+
+				// Fewer than three characters kept
+				text.Text = "a\nb";
+				text.Recalculate();
+				Assert.Equal("...", ShownTextOf(text));
 				text.Dispose();
 			}
 		}

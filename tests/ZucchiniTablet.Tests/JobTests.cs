@@ -32,6 +32,8 @@ namespace ZucchiniTablet.Tests
 				Assert.True(app.Shows(TTexture.Navigation_BrightMeditation1));
 				app.Step();
 				Assert.Contains("00:00:05", app.Texts);
+				var graphics = (GraphicsDeviceManager)app.Game.Services.GetService(typeof(IGraphicsDeviceManager));
+				Assert.Equal(DisplayOrientation.Portrait, graphics.SupportedOrientations);
 			}
 		}
 

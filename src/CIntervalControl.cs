@@ -255,8 +255,9 @@ namespace SolviZa.ZucchiniTablet
 			// round trip drift.
 			int currentIntervals = RandomButton.SelectedIndex * 3;
 			int equivilentMinutes = currentIntervals / 5;
-			// Kept shorter than the sitting, as EnforceMaxValues keeps it.
-			TimeButton.SelectedIndex = Math.Min(equivilentMinutes, GetMaxMinuteIndex());
+			TimeButton.SelectedIndex = equivilentMinutes;
+			// Kept shorter than the sitting, as the TimedIntervalMinutes setter keeps it.
+			EnforceMaxValues();
 
 			UpdatingValues = false;
 		}

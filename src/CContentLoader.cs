@@ -93,8 +93,8 @@ namespace SolviZa.ZucchiniTablet
 
    class CTextureManager : CContentLoader<TTexture, Texture2D>
    {
-      public CTextureManager(ContentManager contentManager, string folderPefix = "")
-         : base(contentManager, folderPefix + "Images\\", (TTexture[])Enum.GetValues(typeof(TTexture))) { }
+      public CTextureManager(ContentManager contentManager, string folderPrefix = "")
+         : base(contentManager, folderPrefix + "Images\\", (TTexture[])Enum.GetValues(typeof(TTexture))) { }
    }
 
    class CWavSoundManager : CContentLoader<TWavSound, SoundEffect>

@@ -22,7 +22,7 @@ namespace SolviZa.ZucchiniTablet
         {
             Ver_1000 = 1000,
             Latest = Ver_1000,
-            OldestSuppported = Ver_1000,
+            OldestSupported = Ver_1000,
         };
 
         TFileReadWriteState _State;
@@ -77,7 +77,7 @@ namespace SolviZa.ZucchiniTablet
                 throw new Exception("Invalid file format!");
             }
 
-            // Only versions older than OldestSuppported are rejected; any newer value passes.
+            // Only versions older than OldestSupported are rejected; any newer value passes.
             TFormatVersion formatVersionToCheck = (TFormatVersion) ReadInt();
             BaptizeFormat(formatVersionToCheck);
 
@@ -86,7 +86,7 @@ namespace SolviZa.ZucchiniTablet
 
         void BaptizeFormat(TFormatVersion readFormatVersion)
         {
-            if (readFormatVersion < TFormatVersion.OldestSuppported)
+            if (readFormatVersion < TFormatVersion.OldestSupported)
             {
                 throw new Exception("File format no longer supported.");
             }

@@ -239,8 +239,8 @@ namespace SolviZa.ZucchiniTablet
 			// Mirrors the timed value into roughly the same random count: 30 min (index 6) gives
 			// 10 random rings.
 			int currentMinutes = TimeButton.SelectedIndex * 5;
-			int equivilentIntervals = currentMinutes / 3;
-			RandomButton.SelectedIndex = equivilentIntervals;
+			int equivalentIntervals = currentMinutes / 3;
+			RandomButton.SelectedIndex = equivalentIntervals;
 
 			UpdatingValues = false;
 		}
@@ -254,8 +254,8 @@ namespace SolviZa.ZucchiniTablet
 			// The reverse mapping gives 10 rings, 30 / 5, index 6; rounding down can make the
 			// round trip drift.
 			int currentIntervals = RandomButton.SelectedIndex * 3;
-			int equivilentMinutes = currentIntervals / 5;
-			TimeButton.SelectedIndex = equivilentMinutes;
+			int equivalentMinutes = currentIntervals / 5;
+			TimeButton.SelectedIndex = equivalentMinutes;
 			// Kept shorter than the sitting, as the TimedIntervalMinutes setter keeps it.
 			EnforceMaxValues();
 

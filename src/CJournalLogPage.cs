@@ -41,8 +41,8 @@ namespace SolviZa.ZucchiniTablet
 		{
 			// Row height is taken from one entry texture, so all row textures are assumed to share
 			// that height.
-			Texture2D dummyLight = Globals.TextureManager[TTexture.JournalLog_EntryDark1];
-			int height = dummyLight.Height;
+			Texture2D entryTexture = Globals.TextureManager[TTexture.JournalLog_EntryDark1];
+			int height = entryTexture.Height;
 			
 			//Create the entries
 			for (int i = 0; i < 10; i++)

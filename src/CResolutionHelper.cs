@@ -8,7 +8,7 @@ namespace SolviZa.ZucchiniTablet
     /// </summary>
     public class CResolutionHelper
     {
-        public const float VirtualResoltionWidth = 768;
+        public const float VirtualResolutionWidth = 768;
         public const float VirtualResolutionHeight = 1024;
 
         private GraphicsDevice GraphicsDevice;
@@ -60,7 +60,7 @@ namespace SolviZa.ZucchiniTablet
             Vector3 scale;
             // E.g. a 1536-wide viewport gives X scale 2.0; a zero-sized viewport gives a zero
             // scale that cannot be inverted.
-            scale.X = (float)GraphicsDevice.Viewport.Width / (float)VirtualResoltionWidth;
+            scale.X = (float)GraphicsDevice.Viewport.Width / (float)VirtualResolutionWidth;
             scale.Y = (float)GraphicsDevice.Viewport.Height / (float)VirtualResolutionHeight;
             scale.Z = 1;
             _ScaleMatrix = Matrix.CreateScale(scale);

@@ -37,7 +37,7 @@ namespace SolviZa.ZucchiniTablet
 		{
 			ResumeManager = resumeManager_;
 
-			ResumeManager.Suspend += ResumeManager_Suspsend;
+			ResumeManager.Suspend += ResumeManager_Suspend;
 			ResumeManager.FirstResumeFrame += ResumeManager_FirstResumeFrame;
 		}
 
@@ -47,7 +47,7 @@ namespace SolviZa.ZucchiniTablet
 
 			if (ResumeManager != null)
 			{
-				ResumeManager.Suspend -= ResumeManager_Suspsend;
+				ResumeManager.Suspend -= ResumeManager_Suspend;
 				ResumeManager.FirstResumeFrame -= ResumeManager_FirstResumeFrame;
 
 				ResumeManager = null;
@@ -231,7 +231,7 @@ namespace SolviZa.ZucchiniTablet
 			MusicLayers[layerIndex] = sound;
 		}
 
-		void ResumeManager_Suspsend(CResumeManager caller)
+		void ResumeManager_Suspend(CResumeManager caller)
 		{
 			// save and stop music
 

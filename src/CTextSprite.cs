@@ -200,7 +200,7 @@ namespace SolviZa.ZucchiniTablet
                 return; // nothing has changed
             }
 
-            CalculateDimentions();
+            CalculateDimensions();
 
             // Alignment uses the wrapped text's size, so wrapping changes the draw position.
             Vector2 size = FontObj.MeasureString(ShownText);
@@ -214,7 +214,7 @@ namespace SolviZa.ZucchiniTablet
         /// at the last space or tab when the line gets too wide, and stopping once a height limit
         /// is passed.
         /// </summary>
-        void CalculateDimentions()
+        void CalculateDimensions()
         {
             ShownText = "";
            

@@ -30,18 +30,18 @@ namespace SolviZa.ZucchiniTablet
 		{
 			PageIndex = pageIndex_;
 
-			TTexture titleSprite;
+			TTexture titleTexture;
 			switch (PageIndex)
 			{
-				case 0: titleSprite = TTexture.General_Timer1; break;
-				case 1: titleSprite = TTexture.General_Timer2; break;
-				case 2: titleSprite = TTexture.General_Timer3; break;
+				case 0: titleTexture = TTexture.General_Timer1; break;
+				case 1: titleTexture = TTexture.General_Timer2; break;
+				case 2: titleTexture = TTexture.General_Timer3; break;
 				// Only pages 0 to 2 exist; any other index fails here before any sprite is made.
 				default: throw new Exception("Unexpected timer page index: " + PageIndex);
 			}
 			
 			Vector2 textPosition = basePosition + TimerSettingsConstants.TitleOffset;
-			TitleSprite = new CSprite(titleSprite, textPosition, 2);
+			TitleSprite = new CSprite(titleTexture, textPosition, 2);
 
 			Vector2 headerPosition = basePosition + TimerSettingsConstants.HeaderOffset;
 			HeaderUnderlay = new CSprite(TTexture.Settings_TimersHeader, headerPosition, 2);

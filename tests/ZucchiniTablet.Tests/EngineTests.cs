@@ -23,7 +23,7 @@ namespace ZucchiniTablet.Tests
 		[UnsafeAccessor(UnsafeAccessorKind.Field, Name = "ShownText")]
 		private static extern ref string ShownTextOf(CTextSprite sprite);
 		[UnsafeAccessor(UnsafeAccessorKind.Field, Name = "MediaPlayer")]
-		private static extern ref MediaPlayer PlayerOf(CAndroidOggSound sound);
+		private static extern ref MediaPlayer PlayerOf(CAndroidMp3Sound sound);
 		[UnsafeAccessor(UnsafeAccessorKind.Field, Name = "Sound")]
 		private static extern ref SoundEffect SoundOf(MediaPlayer player);
 
@@ -197,8 +197,8 @@ namespace ZucchiniTablet.Tests
 		{
 			using (var app = new CApp())
 			{
-				var stopped = (CAndroidOggSound)Globals.Platform.CreateTone(TToneGroup.SmallBowl, 1);
-				var replayed = (CAndroidOggSound)Globals.Platform.CreateTone(TToneGroup.WoodenFish, 1);
+				var stopped = (CAndroidMp3Sound)Globals.Platform.CreateTone(TToneGroup.SmallBowl, 1);
+				var replayed = (CAndroidMp3Sound)Globals.Platform.CreateTone(TToneGroup.WoodenFish, 1);
 				stopped.Play();
 				replayed.Play();
 				MediaPlayer ended = PlayerOf(replayed);

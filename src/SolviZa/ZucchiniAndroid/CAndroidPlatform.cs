@@ -44,7 +44,7 @@ namespace SolviZa.ZucchiniAndroid
         public ISound CreateMusic(TMusic music)
         {
             TLongSound file = SoundConstants.GetMusicFileEnum(music);
-            return new CAndroidOggSound(file);
+            return new CAndroidMp3Sound(file);
         }
 
         /// <summary>
@@ -55,7 +55,7 @@ namespace SolviZa.ZucchiniAndroid
         public ITone CreateTone(TToneGroup toneGroup, int count)
         {
             TLongSound file = SoundConstants.GetToneFileEnum(toneGroup, count);
-            return new CAndroidOggSound(file);
+            return new CAndroidMp3Sound(file);
         }
 
         /// <summary>

@@ -11,21 +11,21 @@ namespace SolviZa.ZucchiniAndroid
     /// Plays one long sound from packaged assets through a MediaPlayer created fresh on each Play
     /// and released on Stop.
     /// </summary>
-    class CAndroidOggSound : ITone
+    class CAndroidMp3Sound : ITone
     {
-        readonly TLongSound OggSound;
+        readonly TLongSound Mp3Sound;
         readonly string FilePath;
 
         MediaPlayer MediaPlayer;
         bool Looping;
 
-        public CAndroidOggSound(TLongSound oggSound_)
+        public CAndroidMp3Sound(TLongSound mp3Sound_)
         {
-            OggSound = oggSound_;
+            Mp3Sound = mp3Sound_;
 
             // The enum name maps to an asset path: underscores become folders and ".mp3" is
             // appended, e.g. A_B becomes Content/Tablet/Sounds/A/B.mp3.
-            FilePath = OggSound.ToString();
+            FilePath = Mp3Sound.ToString();
             FilePath = FilePath.Replace('_', '/');
             FilePath = FilePath + ".mp3";
             string soundPath = "Content/Tablet/Sounds/";
@@ -87,7 +87,7 @@ namespace SolviZa.ZucchiniAndroid
         public bool CompareTone(TToneGroup toneGroup, int count)
         {
             TLongSound toneFile = SoundConstants.GetToneFileEnum(toneGroup, count);
-            return OggSound == toneFile;
+            return Mp3Sound == toneFile;
         }
     }
 }

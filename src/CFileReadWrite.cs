@@ -190,8 +190,7 @@ namespace SolviZa.ZucchiniTablet
             int size = ReadInt();
             byte[] buffer = new byte[size];
             ReadBytes(buffer);
-            string result = Encoding.Unicode.GetString(buffer);
-            return result;
+            return Encoding.Unicode.GetString(buffer);
         }
 
         public void WriteString(string value)
@@ -241,8 +240,7 @@ namespace SolviZa.ZucchiniTablet
 
             Int64 data = BitConverter.ToInt64(buffer, 0);
             // ToBinary/FromBinary keep the DateTimeKind along with the ticks.
-            DateTime result = DateTime.FromBinary(data);
-            return result;
+            return DateTime.FromBinary(data);
         }
 
         public void WriteDateTime(DateTime value)

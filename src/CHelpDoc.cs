@@ -67,7 +67,6 @@ namespace SolviZa.ZucchiniTablet
 			NextButton = new CButton(TTexture.Help_Next1, TTexture.Help_Next2,
 				buttonOffset, zBase + 1);
 
-			buttonOffset = backingPosition + HelpConstants.DocButtonOffset;
 			PreviousButton = new CButton(TTexture.Help_Previous1, TTexture.Help_Previous2,
 				buttonOffset, zBase + 1);
 			// Hidden until SetVisible applies the first page's NavStyle.

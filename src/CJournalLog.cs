@@ -58,7 +58,7 @@ namespace SolviZa.ZucchiniTablet
 
             Texture2D backdropXnaTexture = Globals.TextureManager[TTexture.JournalLog_Background];
             // Centres the backdrop on x = 384; a 600-pixel-wide texture gives x = 84.
-            int bdX = (int)(384 - (backdropXnaTexture.Width / 2));
+            int bdX = 384 - backdropXnaTexture.Width / 2;
             Position = new Vector2(bdX, 10);
 
             Backdrop = new CSprite(TTexture.JournalLog_Background, Position, 1);
@@ -206,11 +206,9 @@ namespace SolviZa.ZucchiniTablet
         {
             CSettingsFile settings = Globals.SettingsFile;
             
-            string totalTimeStr = FormatMinutes(settings.TotalSessionMinutes);
-            TotalTimeValue.Text = totalTimeStr;
+            TotalTimeValue.Text = FormatMinutes(settings.TotalSessionMinutes);
 
-            string lastTimeStr = FormatMinutes(settings.LastSessionMinutes);
-            LastTimeValue.Text = lastTimeStr;
+            LastTimeValue.Text = FormatMinutes(settings.LastSessionMinutes);
 
             SessionCountValue.Text = settings.TotalSessionCount.ToString();
 

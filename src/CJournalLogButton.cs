@@ -45,8 +45,8 @@ namespace SolviZa.ZucchiniTablet
          this.LogIndex = logIndex_;
 
          // Calculate the edit button part of hit rect
-         var entryTexture = (TTexture)(darkStyle ? TTexture.JournalLog_EntryDark1 : TTexture.JournalLog_EntryLight1);
-         var pressedTexture = (TTexture)(darkStyle ? TTexture.JournalLog_EntryDark2 : TTexture.JournalLog_EntryLight2);
+         var entryTexture = darkStyle ? TTexture.JournalLog_EntryDark1 : TTexture.JournalLog_EntryLight1;
+         var pressedTexture = darkStyle ? TTexture.JournalLog_EntryDark2 : TTexture.JournalLog_EntryLight2;
          var deleteTexture = Globals.TextureManager[TTexture.JournalLog_Delete1];
          var mailTexture = Globals.TextureManager[TTexture.JournalLog_Maily1];
          var entryTextureData = Globals.TextureManager[entryTexture];

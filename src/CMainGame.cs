@@ -100,7 +100,7 @@ namespace SolviZa.ZucchiniTablet
          this.RigEvents(false);
          Utilities.SafeDispose(ref this.Background);
 
-         Utilities.DisposeDictionary<TScreenType, CScreen>(this.Screens);
+         Utilities.DisposeDictionary(this.Screens);
 
          Utilities.SafeDispose(ref this.NavigationBar);
 

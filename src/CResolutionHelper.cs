@@ -60,8 +60,8 @@ namespace SolviZa.ZucchiniTablet
             Vector3 scale;
             // E.g. a 1536-wide viewport gives X scale 2.0; a zero-sized viewport gives a zero
             // scale that cannot be inverted.
-            scale.X = (float)GraphicsDevice.Viewport.Width / (float)VirtualResolutionWidth;
-            scale.Y = (float)GraphicsDevice.Viewport.Height / (float)VirtualResolutionHeight;
+            scale.X = (float)GraphicsDevice.Viewport.Width / VirtualResolutionWidth;
+            scale.Y = (float)GraphicsDevice.Viewport.Height / VirtualResolutionHeight;
             scale.Z = 1;
             _ScaleMatrix = Matrix.CreateScale(scale);
 

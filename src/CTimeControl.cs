@@ -119,12 +119,7 @@ namespace SolviZa.ZucchiniTablet
 
 		int CalculateTime(int leftIndex, int rightIndex)
 		{
-			int t0 = leftIndex * MaxRight;
-			int t1 = rightIndex * RightIncrement;
-
-			int t = t0 + t1;
-
-			return t;
+			return leftIndex * MaxRight + rightIndex * RightIncrement;
 		}
 
 		void LeftButton_Changing(CUpDownButton caller, int oldIndex, ref int newIndex)

@@ -28,8 +28,7 @@ namespace SolviZa.ZucchiniAndroid
             FilePath = Mp3Sound.ToString();
             FilePath = FilePath.Replace('_', '/');
             FilePath = FilePath + ".mp3";
-            string soundPath = "Content/Tablet/Sounds/";
-            FilePath = soundPath + FilePath;
+            FilePath = "Content/Tablet/Sounds/" + FilePath;
         }
 
         public void Dispose()
@@ -49,7 +48,7 @@ namespace SolviZa.ZucchiniAndroid
             // A player that finished on its own is released before the new one replaces it.
             Stop();
 
-            Android.Content.Res.AssetFileDescriptor fd = Game.Activity.Assets.OpenFd(FilePath); ;
+            Android.Content.Res.AssetFileDescriptor fd = Game.Activity.Assets.OpenFd(FilePath);
             MediaPlayer = new MediaPlayer();
             MediaPlayer.SetAudioStreamType(Android.Media.Stream.Music);
             MediaPlayer.SetDataSource(fd.FileDescriptor, fd.StartOffset, fd.Length);

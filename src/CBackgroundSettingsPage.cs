@@ -27,19 +27,19 @@ namespace SolviZa.ZucchiniTablet
 
 			Vector2 gridCorner = basePosition + BackgroundSettingsConstants.GridOffset;
 			// Rows are 170 pixels plus a 12-pixel gap, so row 3 starts at 3 * 182 = 546.
-			for (int y = 0; y < 4; y++)
+			for (int y = 0; y < BackgroundSettingsConstants.GridRowCount; y++)
 			{
-				int py = y * 170;
-				py += y * 12;
-				for (int x = 0; x < 4; x++)
+				int py = y * BackgroundSettingsConstants.ThumbnailHeight;
+				py += y * BackgroundSettingsConstants.GridYMargin;
+				for (int x = 0; x < BackgroundSettingsConstants.GridColumnCount; x++)
 				{
-					int px = x * 128;
+					int px = x * BackgroundSettingsConstants.ThumbnailWidth;
 					// Columns are 128 pixels plus a 15-pixel gap, so column 3 starts at 3 * 143 =
 					// 429.
-					px += x * 15;
+					px += x * BackgroundSettingsConstants.GridXMargin;
 
 					Vector2 pos = gridCorner + new Vector2(px, py);
-					int thumbnailIndex = (y * 4) + x;
+					int thumbnailIndex = (y * BackgroundSettingsConstants.GridColumnCount) + x;
 					// Cell 15 becomes index -1, so this button has no zoom button.
 					if (thumbnailIndex == 15)
 						thumbnailIndex = -1;

@@ -36,11 +36,11 @@ namespace SolviZa.ZucchiniTablet
 		public int TimedIntervalMinutes
 		{
 			// Index n means n * 5 minutes; index 0 is "Off".
-			get { return TimeButton.SelectedIndex * 5; }
+			get { return TimeButton.SelectedIndex * TimerSettingsConstants.IntervalMinuteStep; }
 			set
 			{
 				// Integer division rounds down, so 12 minutes selects index 2 (10 min).
-				TimeButton.SelectedIndex = value / 5;
+				TimeButton.SelectedIndex = value / TimerSettingsConstants.IntervalMinuteStep;
 				EnforceMaxValues();
 			}
 		}
@@ -78,8 +78,8 @@ namespace SolviZa.ZucchiniTablet
 			StyleButton = new CUpDownButton(TUpDownButtonStyle.Wide, TimerSettingsConstants.IntervalStyleValues, true, position, zBase);
 
 			//Timed index
-			int totalMinutes = 1440; //24 * 60
-			int increment = 5;
+			int totalMinutes = TimerSettingsConstants.MaxMeditationHours * 60;
+			int increment = TimerSettingsConstants.IntervalMinuteStep;
 			List<string> minutesList = new List<string>(totalMinutes / increment);
 
 			minutesList.Add("Off");
@@ -94,7 +94,7 @@ namespace SolviZa.ZucchiniTablet
 			TimeButton = new CUpDownButton(TUpDownButtonStyle.Thin, minutesList, false, position, zBase);
 
 			//Random
-			increment = 3;
+			increment = TimerSettingsConstants.IntervalRandomStep;
 			// Random index n reads "nx". The step of 3 only sets the list length of 480 entries;
 			// each index still matches its count.
 			List<string> randomList = new List<string>(totalMinutes / increment);
@@ -177,7 +177,7 @@ namespace SolviZa.ZucchiniTablet
 		{
 			// The interval must be shorter than the sitting: 20 minutes gives index 3 (15 min) and
 			// 22 gives index 4 (20 min).
-			float time = (float)MeditationTimeControl.Time / 5; //Minute index is every 5
+			float time = (float)MeditationTimeControl.Time / TimerSettingsConstants.IntervalMinuteStep; //Minute index is every 5
 
 			int timeInt = (int)time;
 			if (time == timeInt) 
@@ -192,7 +192,7 @@ namespace SolviZa.ZucchiniTablet
 		private int GetMaxRandomIndex()
 		{
 			// Allows at most one random ring per 3 minutes: 20 minutes gives 6.
-			return MeditationTimeControl.Time / 3;
+			return MeditationTimeControl.Time / TimerSettingsConstants.IntervalRandomStep;
 		}
 
 		#endregion
@@ -238,8 +238,8 @@ namespace SolviZa.ZucchiniTablet
 
 			// Mirrors the timed value into roughly the same random count: 30 min (index 6) gives
 			// 10 random rings.
-			int currentMinutes = TimeButton.SelectedIndex * 5;
-			int equivalentIntervals = currentMinutes / 3;
+			int currentMinutes = TimeButton.SelectedIndex * TimerSettingsConstants.IntervalMinuteStep;
+			int equivalentIntervals = currentMinutes / TimerSettingsConstants.IntervalRandomStep;
 			RandomButton.SelectedIndex = equivalentIntervals;
 
 			UpdatingValues = false;
@@ -253,8 +253,8 @@ namespace SolviZa.ZucchiniTablet
 
 			// The reverse mapping gives 10 rings, 30 / 5, index 6; rounding down can make the
 			// round trip drift.
-			int currentIntervals = RandomButton.SelectedIndex * 3;
-			int equivalentMinutes = currentIntervals / 5;
+			int currentIntervals = RandomButton.SelectedIndex * TimerSettingsConstants.IntervalRandomStep;
+			int equivalentMinutes = currentIntervals / TimerSettingsConstants.IntervalMinuteStep;
 			TimeButton.SelectedIndex = equivalentMinutes;
 			// Kept shorter than the sitting, as the TimedIntervalMinutes setter keeps it.
 			EnforceMaxValues();

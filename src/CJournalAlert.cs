@@ -132,7 +132,7 @@ namespace SolviZa.ZucchiniTablet
       private TimeSpan CalculateSwappedAnimationTime()
       {
          // If we were fading the other way, make a smooth transition to unfading.
-         double ms = 500 - StateTime.TotalMilliseconds;
+         double ms = MeditationConstants.JournalAlertFadeMs - StateTime.TotalMilliseconds;
          return new TimeSpan(0, 0, 0, 0, (int)ms);
       }
 
@@ -169,7 +169,7 @@ namespace SolviZa.ZucchiniTablet
          {
             case TState.Visible:
                // A fully shown alert fades out on its own after 30 seconds.
-               if (StateTime.TotalMilliseconds >= 30000)
+               if (StateTime.TotalMilliseconds >= MeditationConstants.JournalAlertVisibleMs)
                {
                   StartFadeOut();
                }
@@ -203,7 +203,7 @@ namespace SolviZa.ZucchiniTablet
       {
          // Fade progress over 500 ms, clamped to 1 so a long frame cannot overshoot the end
          // opacity.
-         double t = StateTime.TotalMilliseconds / 500;
+         double t = StateTime.TotalMilliseconds / MeditationConstants.JournalAlertFadeMs;
          if (t > 1)
          {
             t = 1;

@@ -59,7 +59,7 @@ namespace SolviZa.ZucchiniTablet
             Texture2D backdropXnaTexture = Globals.TextureManager[TTexture.JournalLog_Background];
             // Centres the backdrop on x = 384; a 600-pixel-wide texture gives x = 84.
             int bdX = 384 - backdropXnaTexture.Width / 2;
-            Position = new Vector2(bdX, 10);
+            Position = new Vector2(bdX, JournalLogConstants.BackdropY);
 
             Backdrop = new CSprite(TTexture.JournalLog_Background, Position, 1);
 
@@ -221,7 +221,7 @@ namespace SolviZa.ZucchiniTablet
         {
             // Get number of entries and pages
             int entriesCount = Globals.SettingsFile.JournalEntries.Count;
-            int entriesPerPage = 10;
+            int entriesPerPage = JournalLogConstants.LogEntriesPerPage;
             // Number of full or partial pages plus one trailing empty page, e.g. 0 entries gives 1
             // page, 10 gives 2, and 11 gives 3.
             int pagesCount = (entriesCount + entriesPerPage - 1) / entriesPerPage + 1;
@@ -283,10 +283,10 @@ namespace SolviZa.ZucchiniTablet
             }
 
             // Refresh page title
-            int startEntryIndex = ActivePageIndex * 10 + 1;
+            int startEntryIndex = ActivePageIndex * JournalLogConstants.LogEntriesPerPage + 1;
             // The title always spans ten numbers, e.g. page index 1 shows "Entries 11 - 20", even
             // when fewer entries exist.
-            int endEntryIndex = startEntryIndex + 10 - 1;
+            int endEntryIndex = startEntryIndex + JournalLogConstants.LogEntriesPerPage - 1;
             PageTitleText.Text = "Entries " + startEntryIndex + " - " + endEntryIndex;
         }
 
@@ -454,7 +454,7 @@ namespace SolviZa.ZucchiniTablet
         private void MoveToLastPage(bool onlyIfEmpty)
         {
             // Get log index of last page
-            int lastPageIndex = (Globals.SettingsFile.JournalEntries.Count - 1) / 10;
+            int lastPageIndex = (Globals.SettingsFile.JournalEntries.Count - 1) / JournalLogConstants.LogEntriesPerPage;
 
             // With onlyIfEmpty the screen moves only when it is past the last filled page, i.e. on
             // the trailing empty page. Otherwise it moves unless it is already on that page.

@@ -80,7 +80,7 @@ namespace SolviZa.ZucchiniTablet
          var textOffset = position + JournalLogConstants.EntryTextOffset;
          this.TextSprite = new CTextSprite(TFont.Small,
             "", textOffset, 3);
-         this.TextSprite.MaxWidthPx = 470;
+         this.TextSprite.MaxWidthPx = JournalLogConstants.EntrySubjectWidth;
          // Zero max height paired with a max width; text longer than the width is cut with an
          // ellipsis.
          this.TextSprite.MaxHeightPx = 0;

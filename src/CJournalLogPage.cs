@@ -11,7 +11,7 @@ namespace SolviZa.ZucchiniTablet
 		/// <summary>
 		/// Ten rows per page, and every loop below assumes this size.
 		/// </summary>
-		private CJournalLogButton[] Buttons = new CJournalLogButton[10];
+		private CJournalLogButton[] Buttons = new CJournalLogButton[JournalLogConstants.LogEntriesPerPage];
 
 		public JournalEntryEvent EditRequest;
 		public JournalEntryEvent MailRequest;
@@ -45,7 +45,7 @@ namespace SolviZa.ZucchiniTablet
 			int height = entryTexture.Height;
 			
 			//Create the entries
-			for (int i = 0; i < 10; i++)
+			for (int i = 0; i < JournalLogConstants.LogEntriesPerPage; i++)
 			{
 				// Rows alternate, starting dark at index 0.
 				bool light = i % 2 == 1;
@@ -60,7 +60,7 @@ namespace SolviZa.ZucchiniTablet
 		//---------------------------------------------------------------------------------------------
 		public void Dispose()
 		{
-			for (int i = 0; i < 10; i++)
+			for (int i = 0; i < JournalLogConstants.LogEntriesPerPage; i++)
 			{
 				RigEvents(Buttons[i], false);
 				Utilities.SafeDispose(ref Buttons[i]);
@@ -89,7 +89,7 @@ namespace SolviZa.ZucchiniTablet
 		//---------------------------------------------------------------------------------------------
 		public void Refresh()
 		{
-			for (int i = 0; i < 10; i++)
+			for (int i = 0; i < JournalLogConstants.LogEntriesPerPage; i++)
 			{
 				Buttons[i].Refresh();
 			}

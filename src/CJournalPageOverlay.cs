@@ -85,8 +85,8 @@ namespace SolviZa.ZucchiniTablet
             "", JournalPageConstants.SubjectPosition,
             3);
          this.SubjectSprite.Color = Color.Black;
-         this.SubjectSprite.MaxWidthPx = 530;
-         this.SubjectSprite.MaxHeightPx = 50;
+         this.SubjectSprite.MaxWidthPx = JournalPageConstants.TextWidth;
+         this.SubjectSprite.MaxHeightPx = JournalPageConstants.SubjectHeight;
          this.SubjectSprite.Ellipsis = true;
 
          // Subject touch area
@@ -98,8 +98,8 @@ namespace SolviZa.ZucchiniTablet
             "", JournalPageConstants.BodyPosition,
             3);
          this.BodySprite.Color = Color.Black;
-         this.BodySprite.MaxWidthPx = 530;
-         this.BodySprite.MaxHeightPx = 650;
+         this.BodySprite.MaxWidthPx = JournalPageConstants.TextWidth;
+         this.BodySprite.MaxHeightPx = JournalPageConstants.BodyHeight;
          this.BodySprite.Ellipsis = true;
 
          // Body touch area

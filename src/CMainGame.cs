@@ -165,7 +165,7 @@ namespace SolviZa.ZucchiniTablet
             this.BackNoticeTime += gameTime.ElapsedGameTime;
             // The exit notice hides after 1.5 s; a back press after that starts the two-press
             // sequence again.
-            if (this.BackNoticeTime.TotalMilliseconds >= 1500)
+            if (this.BackNoticeTime.TotalMilliseconds >= GeneralConstants.BackNoticeTimeMs)
             {
                this.BackNotice.Visible = false;
             }

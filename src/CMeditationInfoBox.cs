@@ -244,11 +244,11 @@ namespace SolviZa.ZucchiniTablet
 		//---------------------------------------------------------------------------------------------
 		private void InverseAnimationTime()
 		{
-			// 500 ms is the full slide length and must match the divisor in
-			// CalculateAnimationPercent. AnimationTime can exceed 500 ms before the state changes,
+			// InfoBoxAnimationMs (500 ms) is the full slide length, as in CalculateAnimationPercent.
+			// AnimationTime can exceed it before the state changes,
 			// so the result may be negative; the TimeSpan then holds a negative value and the
 			// percent starts below 0.
-			double invertedTimeMs = 500d - AnimationTime.TotalMilliseconds;
+			double invertedTimeMs = MeditationConstants.InfoBoxAnimationMs - AnimationTime.TotalMilliseconds;
 			AnimationTime = new TimeSpan(0, 0, 0, 0, (int)invertedTimeMs);
 		}
 		//---------------------------------------------------------------------------------------------
@@ -306,7 +306,7 @@ namespace SolviZa.ZucchiniTablet
 		private float CalculateAnimationPercent()
 		{
 			// Only the top is clamped; a negative time after a reversal gives a value below 0.
-			float rtn = (float)(AnimationTime.TotalMilliseconds / 500d);
+			float rtn = (float)(AnimationTime.TotalMilliseconds / MeditationConstants.InfoBoxAnimationMs);
 			if (rtn > 1) { rtn = 1; }
 
 			return rtn;

@@ -388,12 +388,12 @@ namespace SolviZa.ZucchiniTablet
             IntervalTimesMs = new List<double>(resultsCount);
 
             Queue<KeyValuePair<double, double>> segments = new Queue<KeyValuePair<double, double>>();//<start, end> milliseconds
-            double twoMinutes = 1000 * 60 * 2;
+            double twoMinutes = MeditationConstants.RandomIntervalMinMs;
             //we won't play any tones in the first 2 minutes or in the last minute
             double min = twoMinutes;
             // E.g. a 20-minute sitting allows tones from 120000 ms to 1140000 ms; for sittings of
             // 3 minutes or less max is at or below min.
-            double max = totalMeditationMs - 1000 * 60;
+            double max = totalMeditationMs - MeditationConstants.RandomIntervalEndMarginMs;
             double start = twoMinutes; //milliseconds at the start of the meditation when we can start playing tones
             KeyValuePair<double, double> firstSegment = new KeyValuePair<double, double>(start, max);
             Random random = new Random();

@@ -61,7 +61,7 @@ namespace SolviZa.ZucchiniTablet
 
 			if (prepStyle)
 			{
-				text = "Preparation Audio";
+				text = MusicSettingsConstants.PrepText;
 
 				textPos = basePos + MusicSettingsConstants.PrepTextOffset;
 				musicButtonPos = basePos + MusicSettingsConstants.PrepMusicButtonOffset;
@@ -69,7 +69,7 @@ namespace SolviZa.ZucchiniTablet
 			}
 			else
 			{
-				text = "Meditation Audio";
+				text = MusicSettingsConstants.MeditationText;
 
 				textPos = basePos + MusicSettingsConstants.MeditationTextOffset;
 				musicButtonPos = basePos + MusicSettingsConstants.MeditationMusicButtonOffset;

@@ -44,7 +44,7 @@ namespace SolviZa.ZucchiniTablet
       /// <summary>
       /// Timer settings, one per settings page.
       /// </summary>
-      private List<CTimerSettingsFileData> _TimerSettings = new List<CTimerSettingsFileData>(3);
+      private List<CTimerSettingsFileData> _TimerSettings = new List<CTimerSettingsFileData>(GeneralConstants.TimerCount);
 
       /// <summary>
       /// What is the index of the active timer settings.
@@ -217,7 +217,7 @@ namespace SolviZa.ZucchiniTablet
 
          public string LastEmailRecipient = "";
 
-         public List<CTimerSettingsFileData> _TimerSettings = new List<CTimerSettingsFileData>(3);
+         public List<CTimerSettingsFileData> _TimerSettings = new List<CTimerSettingsFileData>(GeneralConstants.TimerCount);
 
          /// <summary>
          /// Initializes a new instance of the CBaptizeVersion1000 class.
@@ -256,7 +256,7 @@ namespace SolviZa.ZucchiniTablet
       public CTimerSettingsFileData GetTimerSettings(int index)
       {
          // Hard-coded to the three presets rather than the list count.
-         if (index < 0 || index > 2)
+         if (index < 0 || index >= GeneralConstants.TimerCount)
          {
             throw new IndexOutOfRangeException();
          }

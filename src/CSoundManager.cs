@@ -104,7 +104,7 @@ namespace SolviZa.ZucchiniTablet
 				MusicLayerTimeMs += gameTime.ElapsedGameTime.TotalMilliseconds;
 				// After 2000 ms of single-layer play the second layer starts once; state then
 				// moves to both layers so this runs only once per PlayMusic.
-				if (MusicLayerTimeMs >= 2000)
+				if (MusicLayerTimeMs >= GeneralConstants.MusicLayerStaggerMs)
 				{
 					// time to start the next layer
 

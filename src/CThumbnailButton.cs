@@ -54,8 +54,8 @@ namespace SolviZa.ZucchiniTablet
 			TTexture thumbnailTexture = BackgroundHelper.GetThumbnailTexture(thumbnailIndex);
 			Thumbnail = new CSprite(thumbnailTexture, position, zBase);
 			// Fixed 128 x 170 cell; the grid spacing and the hit area both assume this size.
-			Thumbnail.Width = 128;
-			Thumbnail.Height = 170;
+			Thumbnail.Width = BackgroundSettingsConstants.ThumbnailWidth;
+			Thumbnail.Height = BackgroundSettingsConstants.ThumbnailHeight;
 
 			SelectedOverlay = new CSprite(TTexture.Settings_ThumbnailSelectedOverlay, position, zBase + 1);
 			SelectedOverlay.Visible = Selected;

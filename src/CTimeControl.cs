@@ -52,7 +52,7 @@ namespace SolviZa.ZucchiniTablet
 		public CTimeControl(Vector2 position, bool secondsStyle)
 		{
 			// Seconds style offers 0..60 minutes; otherwise 0..24 hours, with at least 5 minutes.
-			MaxLeft = secondsStyle ? MaxRight : 24;
+			MaxLeft = secondsStyle ? TimerSettingsConstants.MaxPreparationMinutes : TimerSettingsConstants.MaxMeditationHours;
 
 			MinTime = secondsStyle ? 0 : 5;
 			MinLeft = (MinTime / MaxRight);

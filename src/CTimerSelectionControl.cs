@@ -129,7 +129,7 @@ namespace SolviZa.ZucchiniTablet
 
 		void RightButton_Clicked(object sender)
 		{
-			if (Globals.SettingsFile.ActiveTimerIndex == 2)
+			if (Globals.SettingsFile.ActiveTimerIndex == GeneralConstants.TimerCount - 1)
 				return;
 
 			ChangeTimer(Globals.SettingsFile.ActiveTimerIndex + 1);

@@ -47,7 +47,7 @@ namespace SolviZa.ZucchiniTablet
 
          // Create the page navigator.
          PageNavigator = new CUiNavigator<int, CTimerSettingsPageBase>(0);
-         for (int i = 0; i < 3; ++i)
+         for (int i = 0; i < GeneralConstants.TimerCount; ++i)
          {
             CTimerSettingsPage page = new CTimerSettingsPage(i, basePosition);
             PageNavigator.Add(i, page);
@@ -173,7 +173,7 @@ namespace SolviZa.ZucchiniTablet
       private void RightButton_Clicked(Object caller)
       {
          // Pages run 0 to 2, matching the three timer settings.
-         if (PageNavigator.ActiveId < 2)
+         if (PageNavigator.ActiveId < GeneralConstants.TimerCount - 1)
          {
             ChangePage(PageNavigator.ActiveId + 1);
          }

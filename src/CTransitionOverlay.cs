@@ -82,7 +82,7 @@ namespace SolviZa.ZucchiniTablet
                     TotalTransitionMs += gameTime.ElapsedGameTime.TotalMilliseconds;
                     // 500 ms per phase, e.g. 250 ms elapsed gives opacity 0.5; a full transition
                     // takes about one second.
-                    double opacity = TotalTransitionMs / 500.0;
+                    double opacity = TotalTransitionMs / GeneralConstants.TransitionMs;
                     if(opacity >= 1.0)
                     {
                         //we're done with this phase
@@ -101,7 +101,7 @@ namespace SolviZa.ZucchiniTablet
                     break;
                 case TState.Revealing:
                     TotalTransitionMs += gameTime.ElapsedGameTime.TotalMilliseconds;
-                    opacity = 1.0 - (TotalTransitionMs / 500.0);
+                    opacity = 1.0 - (TotalTransitionMs / GeneralConstants.TransitionMs);
                     if(opacity <= 0.0)
                     {
                         //we're done with this phase

@@ -99,42 +99,42 @@ namespace SolviZa.ZucchiniTablet {
 
 		// See the "AmazonYOffset" constant documentation for more information
 		public static readonly
-		Vector2				TotalTimeTitleOffset = new Vector2(50, 660-GeneralConstants.AmazonYOffset);
+		Vector2				TotalTimeTitleOffset = new Vector2(StatsTitleX, 660-GeneralConstants.AmazonYOffset);
 
 		public const
 		int					StatsTitleX = 50;
 
 		// See the "AmazonYOffset" constant documentation for more information
 		public static readonly
-		Vector2				TotalTimeValueOffset = new Vector2(250, 660-GeneralConstants.AmazonYOffset);
+		Vector2				TotalTimeValueOffset = new Vector2(StatsValueX, 660-GeneralConstants.AmazonYOffset);
 
 		public const
 		int					StatsValueX = 250;
 
 		// See the "AmazonYOffset" constant documentation for more information
 		public static readonly
-		Vector2				LastTimeTitleOffset = new Vector2(50, 680-GeneralConstants.AmazonYOffset);
+		Vector2				LastTimeTitleOffset = new Vector2(StatsTitleX, 680-GeneralConstants.AmazonYOffset);
 
 		// See the "AmazonYOffset" constant documentation for more information
 		public static readonly
-		Vector2				LastTimeValueOffset = new Vector2(250, 680-GeneralConstants.AmazonYOffset);
+		Vector2				LastTimeValueOffset = new Vector2(StatsValueX, 680-GeneralConstants.AmazonYOffset);
 
 		// See the "AmazonYOffset" constant documentation for more information
 		public static readonly
-		Vector2				SessionCountTitleOffset = new Vector2(50, 700-GeneralConstants.AmazonYOffset);
+		Vector2				SessionCountTitleOffset = new Vector2(StatsTitleX, 700-GeneralConstants.AmazonYOffset);
 
 		// See the "AmazonYOffset" constant documentation for more information
 		public static readonly
-		Vector2				SessionCountValueOffset = new Vector2(250, 700-GeneralConstants.AmazonYOffset);
+		Vector2				SessionCountValueOffset = new Vector2(StatsValueX, 700-GeneralConstants.AmazonYOffset);
 		
 		/// <summary>
 		/// Clear buttons share X 400 (StatsButtonX) and sit 50 pixels apart beside the stats rows.
 		/// </summary>
 		public static readonly
-		Vector2				ClearAllButtonOffset = new Vector2(400, 650);
+		Vector2				ClearAllButtonOffset = new Vector2(StatsButtonX, 650);
 		
 		public static readonly
-		Vector2				ClearLastButtonOffset = new Vector2(400, 700);
+		Vector2				ClearLastButtonOffset = new Vector2(StatsButtonX, 700);
 
 		public const
 		int					StatsButtonX = 400;

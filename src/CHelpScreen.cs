@@ -28,10 +28,10 @@ namespace SolviZa.ZucchiniTablet
 
         public CHelpScreen() : base(TScreenType.Help)
         {
-            const int z = 1;
+            const int z = (int)THelpZLayer.Backdrop;
             // Buttons and version text sit two layers above the backdrop, the document one layer
             // above it.
-            const int subZ = z + 2;
+            const int subZ = (int)THelpZLayer.Ui;
 
             Vector2 position = HelpConstants.BackdropPosition;
             Backdrop = new CSprite(TTexture.General_PageBackdrop, position, z);
@@ -54,7 +54,7 @@ namespace SolviZa.ZucchiniTablet
             position = Backdrop.Position + HelpConstants.RateOffset;
             RateButton = new CButton(TTexture.Help_Rate1, TTexture.Help_Rate2, position, subZ);
 
-            HelpDoc = new CHelpDoc(Backdrop.Position, z + 1);
+            HelpDoc = new CHelpDoc(Backdrop.Position, (int)THelpZLayer.DocPage);
             // Starts hidden so the document does not draw before the screen is first shown.
             HelpDoc.SetVisible(false);
 

@@ -61,36 +61,36 @@ namespace SolviZa.ZucchiniTablet
             int bdX = 384 - backdropXnaTexture.Width / 2;
             Position = new Vector2(bdX, JournalLogConstants.BackdropY);
 
-            Backdrop = new CSprite(TTexture.JournalLog_Background, Position, 1);
+            Backdrop = new CSprite(TTexture.JournalLog_Background, Position, (int)TJournalLogZLayer.Backdrop);
 
             Vector2 buttonPos = Position + JournalLogConstants.PageLeftButtonOffset;
-            PageLeftButton = new CButton(TTexture.General_Left1, TTexture.General_Left2, buttonPos, 2);
+            PageLeftButton = new CButton(TTexture.General_Left1, TTexture.General_Left2, buttonPos, (int)TJournalLogZLayer.GeneralUi);
             buttonPos = Position + JournalLogConstants.PageRightButtonOffset;
-            PageRightButton = new CButton(TTexture.General_Right1, TTexture.General_Right2, buttonPos, 2);
+            PageRightButton = new CButton(TTexture.General_Right1, TTexture.General_Right2, buttonPos, (int)TJournalLogZLayer.GeneralUi);
 
             Vector2 pageTitlePos = Position + JournalLogConstants.PageTitleOffset;
-            PageTitleText = new CTextSprite(TFont.Medium, "", pageTitlePos, 2);
+            PageTitleText = new CTextSprite(TFont.Medium, "", pageTitlePos, (int)TJournalLogZLayer.GeneralUi);
             PageTitleText.Alignment = TImageAlignment.Center;
 
             Vector2 totalTimeTitlePos = Position + JournalLogConstants.TotalTimeTitleOffset;
-            TotalTimeTitle = new CTextSprite(TFont.Small, "Total Meditation Time", totalTimeTitlePos, 2);
+            TotalTimeTitle = new CTextSprite(TFont.Small, "Total Meditation Time", totalTimeTitlePos, (int)TJournalLogZLayer.GeneralUi);
             Vector2 totalTimeValuePos = Position + JournalLogConstants.TotalTimeValueOffset;
-            TotalTimeValue = new CTextSprite(TFont.Small, "", totalTimeValuePos, 2);
+            TotalTimeValue = new CTextSprite(TFont.Small, "", totalTimeValuePos, (int)TJournalLogZLayer.GeneralUi);
 
             totalTimeTitlePos = Position + JournalLogConstants.LastTimeTitleOffset;
-            LastTimeTitle = new CTextSprite(TFont.Small, "Last Session Time", totalTimeTitlePos, 2);
+            LastTimeTitle = new CTextSprite(TFont.Small, "Last Session Time", totalTimeTitlePos, (int)TJournalLogZLayer.GeneralUi);
             totalTimeValuePos = Position + JournalLogConstants.LastTimeValueOffset;
-            LastTimeValue = new CTextSprite(TFont.Small, "", totalTimeValuePos, 2);
+            LastTimeValue = new CTextSprite(TFont.Small, "", totalTimeValuePos, (int)TJournalLogZLayer.GeneralUi);
 
             totalTimeTitlePos = Position + JournalLogConstants.SessionCountTitleOffset;
-            SessionCountTitle = new CTextSprite(TFont.Small, "Total Sessions", totalTimeTitlePos, 2);
+            SessionCountTitle = new CTextSprite(TFont.Small, "Total Sessions", totalTimeTitlePos, (int)TJournalLogZLayer.GeneralUi);
             totalTimeValuePos = Position + JournalLogConstants.SessionCountValueOffset;
-            SessionCountValue = new CTextSprite(TFont.Small, "0", totalTimeValuePos, 2);
+            SessionCountValue = new CTextSprite(TFont.Small, "0", totalTimeValuePos, (int)TJournalLogZLayer.GeneralUi);
 
             buttonPos = Position + JournalLogConstants.ClearAllButtonOffset;
-            ClearAllTime = new CButton(TTexture.JournalLog_ClearAll1, TTexture.JournalLog_ClearAll2, buttonPos, 2);
+            ClearAllTime = new CButton(TTexture.JournalLog_ClearAll1, TTexture.JournalLog_ClearAll2, buttonPos, (int)TJournalLogZLayer.GeneralUi);
             buttonPos = Position + JournalLogConstants.ClearLastButtonOffset;
-            ClearLastTime = new CButton(TTexture.JournalLog_ClearLast1, TTexture.JournalLog_ClearLast2, buttonPos, 2);
+            ClearLastTime = new CButton(TTexture.JournalLog_ClearLast1, TTexture.JournalLog_ClearLast2, buttonPos, (int)TJournalLogZLayer.GeneralUi);
 
             // Events must be rigged and stats and pages built before the screen is shown, because
             // ChangeVisibility indexes LogPages[ActivePageIndex].

@@ -63,15 +63,15 @@ namespace SolviZa.ZucchiniTablet
             hitWidth, entryTextureData.Height);
 
          this.EntryButton = new CButton(
-            entryTexture, pressedTexture, position, 2, hitRect);
+            entryTexture, pressedTexture, position, (int)TJournalLogZLayer.GeneralUi, hitRect);
 
          this.MailButton = new CButton(
             TTexture.JournalLog_Maily1,
-            TTexture.JournalLog_Maily2, mailPosition, 3);
+            TTexture.JournalLog_Maily2, mailPosition, (int)TJournalLogZLayer.ButtonUi);
 
          this.DeleteButton = new CButton(
             TTexture.JournalLog_Delete1,
-            TTexture.JournalLog_Delete2, deletePosition, 3);
+            TTexture.JournalLog_Delete2, deletePosition, (int)TJournalLogZLayer.ButtonUi);
 
          this.RigEvents(this.EntryButton, true);
          this.RigEvents(this.MailButton, true);
@@ -79,7 +79,7 @@ namespace SolviZa.ZucchiniTablet
 
          var textOffset = position + JournalLogConstants.EntryTextOffset;
          this.TextSprite = new CTextSprite(TFont.Small,
-            "", textOffset, 3);
+            "", textOffset, (int)TJournalLogZLayer.ButtonUi);
          this.TextSprite.MaxWidthPx = JournalLogConstants.EntrySubjectWidth;
          // Zero max height paired with a max width; text longer than the width is cut with an
          // ellipsis.

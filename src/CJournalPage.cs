@@ -49,21 +49,21 @@ namespace SolviZa.ZucchiniTablet
 
         public CJournalPage() : base(TScreenType.JournalPage)
         {
-            Background = new CSprite(TTexture.JournalPage_Background, Vector2.Zero, 1);
+            Background = new CSprite(TTexture.JournalPage_Background, Vector2.Zero, (int)TJournalPageZLayer.Page);
 
-            DateTime = new CTextSprite(TFont.Medium, "", JournalPageConstants.DateTimePosition, 3);
+            DateTime = new CTextSprite(TFont.Medium, "", JournalPageConstants.DateTimePosition, (int)TJournalPageZLayer.Ui);
             DateTime.Color = Color.Black;
 
             Overlay = new CJournalPageOverlay();
 
             CloseButton = new CButton(TTexture.General_Close1, TTexture.General_Close2,
-                JournalPageConstants.CloseButtonPosition, 3);
+                JournalPageConstants.CloseButtonPosition, (int)TJournalPageZLayer.Ui);
             SaveButton = new CDisableMaskButton(TTexture.JournalPage_Save1, TTexture.JournalPage_Save2,
-                TTexture.JournalPage_DisableMask1, TTexture.JournalPage_DisableMask2, JournalPageConstants.SaveButtonPosition, 3);
+                TTexture.JournalPage_DisableMask1, TTexture.JournalPage_DisableMask2, JournalPageConstants.SaveButtonPosition, (int)TJournalPageZLayer.Ui);
             EmailButton = new CDisableMaskButton(TTexture.JournalPage_Email1, TTexture.JournalPage_Email2,
-                TTexture.JournalPage_DisableMask1, TTexture.JournalPage_DisableMask2, JournalPageConstants.EmailButtonPosition, 3);
+                TTexture.JournalPage_DisableMask1, TTexture.JournalPage_DisableMask2, JournalPageConstants.EmailButtonPosition, (int)TJournalPageZLayer.Ui);
             DeleteButton = new CDisableMaskButton(TTexture.JournalPage_Delete1, TTexture.JournalPage_Delete2,
-                TTexture.JournalPage_DisableMask1, TTexture.JournalPage_DisableMask2, JournalPageConstants.DeleteButtonPosition, 3);
+                TTexture.JournalPage_DisableMask1, TTexture.JournalPage_DisableMask2, JournalPageConstants.DeleteButtonPosition, (int)TJournalPageZLayer.Ui);
 
             // Handlers are added here and removed in Dispose before the buttons are released, so
             // the two lists must stay in step.

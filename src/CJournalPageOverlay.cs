@@ -78,12 +78,12 @@ namespace SolviZa.ZucchiniTablet
          // Base overlay sprite
          this.OverlaySprite = new CSprite(
             TTexture.JournalPage_Overlay, Vector2.Zero, 
-            2);
+            (int)TJournalPageZLayer.Overlay);
 
          // Subject text
          this.SubjectSprite = new CTextSprite(TFont.Medium,
             "", JournalPageConstants.SubjectPosition,
-            3);
+            (int)TJournalPageZLayer.Ui);
          this.SubjectSprite.Color = Color.Black;
          this.SubjectSprite.MaxWidthPx = JournalPageConstants.TextWidth;
          this.SubjectSprite.MaxHeightPx = JournalPageConstants.SubjectHeight;
@@ -96,7 +96,7 @@ namespace SolviZa.ZucchiniTablet
          // Body text
          this.BodySprite = new CTextSprite(TFont.Medium,
             "", JournalPageConstants.BodyPosition,
-            3);
+            (int)TJournalPageZLayer.Ui);
          this.BodySprite.Color = Color.Black;
          this.BodySprite.MaxWidthPx = JournalPageConstants.TextWidth;
          this.BodySprite.MaxHeightPx = JournalPageConstants.BodyHeight;

@@ -34,13 +34,13 @@ namespace SolviZa.ZucchiniTablet
       {
          var backgroundTexture = BackgroundHelper.GetBackgroundTexture(
             Globals.SettingsFile.BackgroundIndex);
-         this.Background = new CSprite(backgroundTexture, Vector2.Zero, 0);
+         this.Background = new CSprite(backgroundTexture, Vector2.Zero, (int)TZLayer.Background);
 
          this.NavigationBar = new CNavigationBar();
 
          this.TransitionOverlay = new CTransitionOverlay();
 
-         this.BackNotice = new CSprite(TTexture.General_PressAgain, GeneralConstants.BackNoticeCenter, 114);
+         this.BackNotice = new CSprite(TTexture.General_PressAgain, GeneralConstants.BackNoticeCenter, (int)TZLayer.BackNotice);
          this.BackNotice.Alignment = TImageAlignment.Center;
          this.BackNotice.Visible = false;
 

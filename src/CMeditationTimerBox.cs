@@ -51,17 +51,17 @@ namespace SolviZa.ZucchiniTablet {
 		
 		public CMeditationTimerBox(CMeditationTimer timer) {
 			Backing = new CSprite(
-				TTexture.Meditation_TimerBacking, MeditationConstants.RestoredTimerBoxPos, 13
+				TTexture.Meditation_TimerBacking, MeditationConstants.RestoredTimerBoxPos, (int)TMeditationZLayer.TimerBacking
 			);
 			
 			MinimizeButton = new CMovableButton(
 				TTexture.Meditation_Minimize1, TTexture.Meditation_Minimize2,
-				Backing.Position + MeditationConstants.MinimizeButtonOffset, 14
+				Backing.Position + MeditationConstants.MinimizeButtonOffset, (int)TMeditationZLayer.TimerUi_Begin
 			);
 			
 			RestoreButton = new CButton(
 				TTexture.Meditation_Restore1, TTexture.Meditation_Restore2,
-				MeditationConstants.RestoreButtonPos, 104
+				MeditationConstants.RestoreButtonPos, (int)TMeditationZLayer.RestoreButton
 			);
 			
 			// Touch area spans the screen above the bottom bar (768 wide, 924 high), so taps on
@@ -71,10 +71,10 @@ namespace SolviZa.ZucchiniTablet {
 
 			// Same depth as MinimizeButton so the timer controls sit with it above the backing at
 			// 13.
-			var depth = 14;
+			var depth = (int)TMeditationZLayer.TimerUi_Begin;
 			TimerUi = new CTimerUi(Backing.Position, depth, timer);
 			TimerSelectionControl = new CTimerSelectionControl(Backing.Position, depth, timer);
-			InfoBox = new CMeditationInfoBox(timer, Backing, 1);
+			InfoBox = new CMeditationInfoBox(timer, Backing, (int)TMeditationZLayer.TimerInfo);
 			
 			// Children are created visible or not independently; this syncs them to the backing
 			// and enables the touch area only when minimized.

@@ -38,7 +38,7 @@ namespace SolviZa.ZucchiniTablet
         {
             const TTexture backing_texture = TTexture.Navigation_BackingBar;
             // Buttons sit one layer above the backing (z + 1) so they draw over it.
-            const int z = 103;
+            const int z = (int)TZLayer.Navigation_Begin;
 
             Backing = new CSprite(backing_texture, NavigationConstants.BarPosition, z);
 

@@ -60,12 +60,12 @@ namespace SolviZa.ZucchiniTablet
         public CSettingsScreen() : base(TScreenType.Settings)
         {
             Vector2 pos = SettingsScreenConstants.BackdropPosition;
-            Backdrop = new CSprite(TTexture.General_PageBackdrop, pos, 1);
+            Backdrop = new CSprite(TTexture.General_PageBackdrop, pos, (int)TSettingsZLayer.Backdrop);
 
             // Common Elements
             
             Vector2 buttonPos = pos + SettingsScreenConstants.SaveButtonOffset;
-            SaveButton = new CButton(TTexture.Settings_Save1, TTexture.Settings_Save2, buttonPos, 2);
+            SaveButton = new CButton(TTexture.Settings_Save1, TTexture.Settings_Save2, buttonPos, (int)TSettingsZLayer.UiBase);
             SaveOverlay = new CFadeSprite(TTexture.Settings_SaveOverlay, buttonPos, 3, 100, 250);
             SaveOverlay.Hide();
 
@@ -82,21 +82,21 @@ namespace SolviZa.ZucchiniTablet
                 switch (pageType)
                 {
                     case TPageType.Background:
-                        page = new CBackgroundSettingsPage(pos, 2);
+                        page = new CBackgroundSettingsPage(pos, (int)TSettingsZLayer.UiBase);
                         buttonPos = pos + SettingsScreenConstants.BackgroundButtonOffset;
-                        button = new CButton(TTexture.Settings_Backgrounds1, TTexture.Settings_Backgrounds2, buttonPos, 2);
+                        button = new CButton(TTexture.Settings_Backgrounds1, TTexture.Settings_Backgrounds2, buttonPos, (int)TSettingsZLayer.UiBase);
                         break;
 
                     case TPageType.Music:
-                        page = new CMusicSettingsPage(pos, 2);
+                        page = new CMusicSettingsPage(pos, (int)TSettingsZLayer.UiBase);
                         buttonPos = pos + SettingsScreenConstants.MusicButtonOffset;
-                        button = new CButton(TTexture.Settings_Sounds1, TTexture.Settings_Sounds2, buttonPos, 2);
+                        button = new CButton(TTexture.Settings_Sounds1, TTexture.Settings_Sounds2, buttonPos, (int)TSettingsZLayer.UiBase);
                         break;
 
                     case TPageType.Timer:
                         page = new CTimerSettingsPageManager(pos);
                         buttonPos = pos + SettingsScreenConstants.TimerButtonOffset;
-                        button = new CButton(TTexture.Settings_Timers1, TTexture.Settings_Timers2, buttonPos, 2);
+                        button = new CButton(TTexture.Settings_Timers1, TTexture.Settings_Timers2, buttonPos, (int)TSettingsZLayer.UiBase);
                         break;
 
                     default:

@@ -77,14 +77,14 @@ namespace SolviZa.ZucchiniTablet
 				rightChoices.Add(item);
 			}
 
-			LeftButton = new CUpDownButton(TUpDownButtonStyle.TimeLeft, leftChoices, false, position, 2);
+			LeftButton = new CUpDownButton(TUpDownButtonStyle.TimeLeft, leftChoices, false, position, (int)TTimerSettingsZLayer.Base);
 
 			Vector2 rightPos = position;
 			Texture2D leftTexture = Globals.TextureManager[TTexture.Settings_TimeLeftUp1];
 			// The right button sits directly to the right of the left button's texture width.
 			rightPos.X += leftTexture.Width;
 
-			RightButton = new CUpDownButton(TUpDownButtonStyle.TimeRight, rightChoices, false, rightPos, 2);
+			RightButton = new CUpDownButton(TUpDownButtonStyle.TimeRight, rightChoices, false, rightPos, (int)TTimerSettingsZLayer.Base);
 
 			RigEvents(true);
 		}

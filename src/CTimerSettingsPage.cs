@@ -28,37 +28,37 @@ namespace SolviZa.ZucchiniTablet
             base(pageIndex_, basePosition)
         {
             Vector2 position = basePosition + TimerSettingsConstants.IntervalsTextOffset;
-            IntervalsText = new CTextSprite(TFont.Large, "Intervals:", position, 2);
+            IntervalsText = new CTextSprite(TFont.Large, "Intervals:", position, (int)TTimerSettingsZLayer.Base);
 
             position = basePosition + TimerSettingsConstants.JournalAlertsTextOffset;
-            JournalAlertsText = new CTextSprite(TFont.Large, "Journal Alerts:", position, 2);
+            JournalAlertsText = new CTextSprite(TFont.Large, "Journal Alerts:", position, (int)TTimerSettingsZLayer.Base);
 
             position = basePosition + TimerSettingsConstants.StartToneTextOffset;
-            StartToneText = new CTextSprite(TFont.Large, "Start Tone:", position, 2);
+            StartToneText = new CTextSprite(TFont.Large, "Start Tone:", position, (int)TTimerSettingsZLayer.Base);
 
             position = basePosition + TimerSettingsConstants.IntervalToneTextOffset;
-            IntervalToneText = new CTextSprite(TFont.Large, "Interval Tone:", position, 2);
+            IntervalToneText = new CTextSprite(TFont.Large, "Interval Tone:", position, (int)TTimerSettingsZLayer.Base);
 
             position = basePosition + TimerSettingsConstants.EndToneTextOffset;
-            EndToneText = new CTextSprite(TFont.Large, "End Tone:", position, 2);
+            EndToneText = new CTextSprite(TFont.Large, "End Tone:", position, (int)TTimerSettingsZLayer.Base);
 
             position = basePosition + TimerSettingsConstants.IntervalButtonOffset;
             // MeditationTime is used here, in the constructor, and is expected to exist once the
             // base constructor has run.
-            IntervalControl = new CIntervalControl(position, MeditationTime, 2);
+            IntervalControl = new CIntervalControl(position, MeditationTime, (int)TTimerSettingsZLayer.Base);
 
             position = basePosition + TimerSettingsConstants.JournalAlertsButtonOffset;
             JournalAlertsButton = new CUpDownButton(TUpDownButtonStyle.Wide, TimerSettingsConstants.JournalAlertValues,
-                true, position, 2);
+                true, position, (int)TTimerSettingsZLayer.Base);
 
             position = basePosition + TimerSettingsConstants.StartToneButtonOffset;
-            StartTone = new CToneControl(position, 2);
+            StartTone = new CToneControl(position, (int)TTimerSettingsZLayer.Base);
 
             position = basePosition + TimerSettingsConstants.IntervalToneButtonOffset;
-            IntervalTone = new CToneControl(position, 2);
+            IntervalTone = new CToneControl(position, (int)TTimerSettingsZLayer.Base);
 
             position = basePosition + TimerSettingsConstants.EndToneButtonOffset;
-            EndTone = new CToneControl(position, 2);
+            EndTone = new CToneControl(position, (int)TTimerSettingsZLayer.Base);
 
             // The base constructor may also call RefreshFromSettings before these controls exist,
             // which is why that method returns early on a null IntervalControl.

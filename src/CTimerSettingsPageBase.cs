@@ -41,10 +41,10 @@ namespace SolviZa.ZucchiniTablet
 			}
 			
 			Vector2 textPosition = basePosition + TimerSettingsConstants.TitleOffset;
-			TitleSprite = new CSprite(titleTexture, textPosition, 2);
+			TitleSprite = new CSprite(titleTexture, textPosition, (int)TTimerSettingsZLayer.Base);
 
 			Vector2 headerPosition = basePosition + TimerSettingsConstants.HeaderOffset;
-			HeaderUnderlay = new CSprite(TTexture.Settings_TimersHeader, headerPosition, 2);
+			HeaderUnderlay = new CSprite(TTexture.Settings_TimersHeader, headerPosition, (int)TTimerSettingsZLayer.Base);
 
 			// Both time controls sit relative to the header sprite, so moving the header moves
 			// them too.

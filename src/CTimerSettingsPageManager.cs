@@ -41,9 +41,9 @@ namespace SolviZa.ZucchiniTablet
       {
          // Navigation buttons.
          Vector2 position = basePosition + TimerSettingsConstants.LeftButtonOffset;
-         this.LeftButton = new CButton(TTexture.General_Left1, TTexture.General_Left2, position, 2);
+         this.LeftButton = new CButton(TTexture.General_Left1, TTexture.General_Left2, position, (int)TTimerSettingsZLayer.Base);
          position = basePosition + TimerSettingsConstants.RightButtonOffset;
-         this.RightButton = new CButton(TTexture.General_Right1, TTexture.General_Right2, position, 2);
+         this.RightButton = new CButton(TTexture.General_Right1, TTexture.General_Right2, position, (int)TTimerSettingsZLayer.Base);
 
          // Create the page navigator.
          PageNavigator = new CUiNavigator<int, CTimerSettingsPageBase>(0);

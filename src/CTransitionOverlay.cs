@@ -42,8 +42,9 @@ namespace SolviZa.ZucchiniTablet
         /// </summary>
         public CTransitionOverlay()
         {
-            // Z layer 102 keeps the overlay above ordinary screen drawables so it can cover them.
-            Overlay = new CSprite(TTexture.Backgrounds_Bg00, Vector2.Zero, 102);
+            // The TransitionOverlay layer keeps the overlay above ordinary screen drawables so it can
+            // cover them.
+            Overlay = new CSprite(TTexture.Backgrounds_Bg00, Vector2.Zero, (int)TZLayer.TransitionOverlay);
             Overlay.Opacity = 0.0f;
         }
 
